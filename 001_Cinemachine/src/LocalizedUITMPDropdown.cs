@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class LocalizedUITMPDropdown : MonoBehaviour {
+
+	TMPro.TMP_Dropdown t;
+
+	public string[] options;
+
+	void OnEnable()
+	{
+		ApplyText();
+		GlobalOptions.OnLanguageChange += ApplyText;
+	}
+
+	void OnDisable()
+	{
+		GlobalOptions.OnLanguageChange -= ApplyText;
+	}
+
+	void Awake()
+	{
+		t = GetComponent<TMPro.TMP_Dropdown>();
+	}
+
+	/// <summary>
+	/// Entry i of options is the key for dropdown option i, so the dropdown needs at least as many
+	/// options as keys.
+	/// </summary>
+	public void ApplyText()
+	{
+		for(int i=0; i<options.Length; i++) {
+			t.options[i].text = Localization.GetText(options[i]);
+			t.RefreshShownValue();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SpaceMinigame : MonoBehaviour
+{
+  public static SpaceMinigame Current { get; private set; }
+
+  void Awake()
+  {
+    Current = this;
+  }
+}
