@@ -118,7 +118,7 @@ public class AnimatorHideable : MonoBehaviour, IHideable, IHideableInstant, IFee
 
     public virtual void SetVisibleState(AnimVisibleState state)
     {
-        if (state == AnimVisibleState.Visible)
+        if (state == AnimVisibleState.On)
         {
             ShowInstant();
         }

@@ -54,11 +54,13 @@ public class Ball : MonoBehaviour, IHideable, IHideableInstant, ITeleportable
             active.Add(this);
         if (!hidden && !shown.Contains(this))
             shown.Add(this);
+        Map.PhysicsObjects.Add(rb2d);
     }
     protected virtual void OnDisable()
     {
         shown.Remove(this);
         active.Remove(this);
+        Map.PhysicsObjects.Remove(rb2d);
     }
     protected virtual void Awake()
     {

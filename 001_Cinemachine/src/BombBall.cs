@@ -257,7 +257,7 @@ public class BombBall : BouncyBall
         
         switch (deathOutcome)
         {
-            case ToasterDeathOutcome.Victory:
+            case ToasterDeathOutcome.Win:
                 #region Win
                 {
                     // Stops ExplodeTimer so the ball is not relaunched after the win.

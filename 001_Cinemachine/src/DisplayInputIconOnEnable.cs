@@ -45,7 +45,7 @@ public class DisplayInputIconOnEnable : MonoBehaviour
         {
             view.lookTable.DisplayInputIcon(view, mouseButton);
         }
-        else if (iconMode == InputIconMode.DefaultInput)
+        else if (iconMode == InputIconMode.PlayerAndAction)
         {
             // Looks up the player's current binding for actionId; categoryId is not used here.
             view.lookTable.DisplayInputIcon(view, playerId, actionId);

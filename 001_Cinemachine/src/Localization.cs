@@ -47,7 +47,7 @@ public static class SupportedLanguagesExtensions {
 		};
 	}
 
-	public static SupportedLanguages FromString(string s)
+	public static SupportedLanguages FromString(this string s)
 	{
 		// Matches the lowercase name of the language in French; any other string gives English.
 		switch(s.ToLower())

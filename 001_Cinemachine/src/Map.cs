@@ -26,6 +26,7 @@ public class Map : MonoBehaviour {
 	}
 
 	void Awake() {
+		MainCamera = Camera.main;
 		if(toastPool != null)
 		{
 			toastPool.InitPool();

@@ -40,15 +40,18 @@ public static partial class Match
     OnNewPoint += RecordPointStartTime;
     ReplayMaster.OnReplayStart += OnReplayStart;
     Map.DisplayEndMenu += MatchVariantHandler.StopCurrentVariant;
+    Win += team => Map.DisplayEndMenu.Raise();
     DG.Tweening.DOTween.Init();
   }
 
   public static void AfterLevelLoad()
   {
+    ScoreBurners = ScoreDefrosters = 0;
+    LastTeamToScore = PlayerTeam.None;
     OnLevelLoaded.Raise();
     // States are saved after the level loads so each new point's reset restores this starting
     // layout.
-    Reseter.SaveStates.Invoke();
+    Reseter.SaveStates.Raise();
     // With an intro to play, the serve is skipped here and the ball hidden until the intro
     // finishes.
     StartNewPoint(!CanPlayIntro);
@@ -68,6 +71,7 @@ public static partial class Match
     // state.
     MatchVariantHandler.StopCurrentVariant();
     Reseter.ResetStates.Raise();
+    GoalsActive = true;
     MatchVariantHandler.PlayNextVariant();
     OnNewPoint.Raise();
     if (initService)
@@ -96,6 +100,7 @@ public static partial class Match
   {
     LastTeamToScore = team;
     IncrementScore(team);
+    GoalsActive = false;
   }
 
   public static void OnReplayStart()

@@ -7,7 +7,7 @@ using ToastShakerUtils;
 /// Rule mode where releasing a slot pops toast even when the slot is empty, with a cap on live
 /// toast and a ghost toast showing the charge of each slot.
 /// </summary>
-public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction
+public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction, ISlotPressAction
 {
 	[Header("Toast Infinite")]
 	public int maxToastLimit;

@@ -23,7 +23,7 @@ public static class PlayerTeamExt
 		}
 	}
 
-	public static PlayerTeam SideToTeam(Side side)
+	public static PlayerTeam SideToTeam(this Side side)
 	{
 		switch(side)
 		{

@@ -32,6 +32,7 @@ public class SceneST : MonoBehaviour {
         // destroy themselves.
         if(current == null) {
             current = this;
+            DontDestroyOnLoad(gameObject);
             transitionMaterial.SetFloat("_Progress", 0);
             // Unscaled time keeps the transition running while the game is paused.
             tween.unscaledTime = true;

@@ -105,6 +105,7 @@ public class Toast : MonoBehaviour, IHideable, ITeleportable, IHideableInstant,
         {
             active.Add(this);
         }
+        Map.PhysicsObjects.Add(rb2D);
 
         Show();
     }
@@ -113,6 +114,7 @@ public class Toast : MonoBehaviour, IHideable, ITeleportable, IHideableInstant,
     {
         // Disabling resets abandon, burn and warm state so a reused pooled toast starts fresh.
         active.Remove(this);
+        Map.PhysicsObjects.Remove(rb2D);
 
         SetAbandonned(false);
 

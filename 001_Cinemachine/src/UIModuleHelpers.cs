@@ -9,7 +9,7 @@ public static class UIModuleHelpers
 	/// Walks from objectTransform up to maxTransform, excluding maxTransform, and returns the first
 	/// T found. With maxTransform null it searches up to the root.
 	/// </summary>
-	public static T FindComponentUpHierarchy<T>(Transform objectTransform, Transform maxTransform)
+	public static T FindComponentUpHierarchy<T>(this Transform objectTransform, Transform maxTransform = null)
 	{
 		// An object outside maxTransform is never searched.
 		if (maxTransform != null && !objectTransform.IsChildOf(maxTransform))

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public static class MathExt
 {
+    public const float PI_HALF = Mathf.PI / 2f;
 
     public static int SignOrZero(this float number)
     {

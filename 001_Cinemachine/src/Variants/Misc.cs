@@ -34,36 +34,6 @@ public enum GameTeamMode
     Teams
 }
 
-/// <summary>
-/// Members take implicit values 0, 1, 2 and so on. Add new ones at the end only.
-/// </summary>
-public enum InputBackgroundType
-{
-    Key,
-    KeyLarge,
-    KeySpace,
-    KeyEnter,
-    MouseLeft,
-    MouseRight,
-    MouseMiddle,
-    GamepadRound,
-    GamepadRoundedRect,
-    GamepadStick,
-    GamepadStickX,
-    GamepadStickY,
-    GamepadLeftTrigger,
-    GamepadRightTrigger,
-    GamepadLeftButton,
-    GamepadRightButton,
-    GamepadDPad,
-    GamepadDPadLeft,
-    GamepadDPadRight,
-    GamepadDPadDown,
-    GamepadDPadUp,
-    GamepadDPadX,
-    GamepadDPadY
-}
-
 public enum InputIconMode
 {
     /// <summary> Get the Input Icon linked to the correct player type (IA or local) and input action</summary>

@@ -1,0 +1,4 @@
+public interface IFragileDamageable
+{
+	bool TakeDamage();
+}

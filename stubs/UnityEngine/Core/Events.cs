@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.Events (Unity is not available here): UnityAction delegates and UnityEvent with
+// runtime listeners (inspector-set listeners are the host's part: it adds them with AddListener).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+	[Serializable]
+	public class UnityEvent
+	{
+		[NonSerialized] readonly List<UnityAction> calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) => calls.Add(call);
+		public void RemoveListener(UnityAction call) => calls.Remove(call);
+		public void RemoveAllListeners() => calls.Clear();
+
+		public void Invoke()
+		{
+			foreach (UnityAction call in calls.ToArray()) call();
+		}
+	}
+
+	[Serializable]
+	public class UnityEvent<T0>
+	{
+		[NonSerialized] readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) => calls.Add(call);
+		public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
+		public void RemoveAllListeners() => calls.Clear();
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (UnityAction<T0> call in calls.ToArray()) call(arg0);
+		}
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for UnityEngine's math types (Unity not available here): Keyframe, one key of an AnimationCurve
+// (tangents are slopes, value per unit of time).
+namespace UnityEngine
+{
+	public struct Keyframe
+	{
+		public float time { get; set; }
+		public float value { get; set; }
+		public float inTangent { get; set; }
+		public float outTangent { get; set; }
+
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+		public Keyframe(float time, float value, float inTangent, float outTangent)
+		{
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
+		}
+	}
+}

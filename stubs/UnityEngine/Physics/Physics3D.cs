@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine's 3D physics (Unity not available here): components that only hold
+// the values the game sets; nothing is simulated in 3D.
+namespace UnityEngine
+{
+	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+
+	public class Rigidbody : Component
+	{
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+	}
+
+	public class SphereCollider : Collider { }
+
+	public class Cloth : Component { }
+}

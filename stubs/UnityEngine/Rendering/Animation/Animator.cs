@@ -1,0 +1,169 @@
+// Stand-in for UnityEngine's Animator, AnimatorStateInfo, AnimatorUpdateMode and
+// StateMachineBehaviour (Unity not available here): nothing is animated. Parameters and one current
+// state are held. A state entered by Play or SetTrigger (the trigger's name is the state's name) is
+// current until the next is entered or its length passes (1 s unless set with SetStateLength);
+// then the animator is in the empty state (hash 0, never exits). StateMachineBehaviours added with
+// AddBehaviour get OnStateEnter/OnStateExit. Time advances with the stand-in's loop.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+
+	public struct AnimatorStateInfo
+	{
+		internal AnimatorStateInfo(int hash, float time, float length)
+		{
+			shortNameHash = hash;
+			fullPathHash = Animator.names.TryGetValue(hash, out string n) ? Animator.StringToHash("Base Layer." + n) : hash;
+			this.length = length;
+			normalizedTime = hash == 0 || float.IsInfinity(length) ? 0f : time / length;
+		}
+
+		public int shortNameHash { get; }
+		public int fullPathHash { get; }
+		public float normalizedTime { get; }
+		public float length { get; }
+
+		public bool IsName(string name)
+		{
+			int h = Animator.StringToHash(name);
+			return h == shortNameHash || h == fullPathHash;
+		}
+	}
+
+	public abstract class StateMachineBehaviour : ScriptableObject
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public class Animator : Behaviour
+	{
+		internal static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+
+		static Animator() { StandIn.Engine.Updated += Tick; }
+
+		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+		readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+		readonly Dictionary<int, float> lengths = new Dictionary<int, float>();
+		readonly List<KeyValuePair<StateMachineBehaviour, int>> behaviours = new List<KeyValuePair<StateMachineBehaviour, int>>();
+		int state;
+		float stateTime;
+
+		public float speed { get; set; } = 1f;
+		public AnimatorUpdateMode updateMode { get; set; }
+
+		// FNV-1a of the name; "" and null give 0, the empty state.
+		public static int StringToHash(string name)
+		{
+			if (string.IsNullOrEmpty(name))
+				return 0;
+			uint h = 2166136261;
+			foreach (char c in name)
+				h = (h ^ c) * 16777619;
+			names[(int)h] = name;
+			return (int)h;
+		}
+
+		// Stand-in only: attaches a behaviour to one state (by name) or, with null, to every state.
+		public void AddBehaviour(StateMachineBehaviour behaviour, string stateName = null)
+		{
+			behaviours.Add(new KeyValuePair<StateMachineBehaviour, int>(behaviour, StringToHash(stateName)));
+		}
+
+		// Stand-in only: the length in seconds of a state (default 1; infinity for one that never ends).
+		public void SetStateLength(string stateName, float seconds)
+		{
+			lengths[StringToHash(stateName)] = seconds;
+		}
+
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour =>
+			behaviours.Select(b => b.Key).OfType<T>().Distinct().ToArray();
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => Info();
+
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
+			Play(StringToHash(stateName), layer, normalizedTime);
+
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+		{
+			if (stateNameHash != state)
+				Enter(stateNameHash);
+			float length = Length(state);
+			if (!float.IsNegativeInfinity(normalizedTime) && !float.IsInfinity(length))
+				stateTime = normalizedTime * length;
+		}
+
+		public void SetTrigger(string name) => Enter(StringToHash(name));
+		public void SetTrigger(int id) => Enter(id);
+		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
+		public void SetBool(int id, bool value) => bools[id] = value;
+		public bool GetBool(string name) => GetBool(StringToHash(name));
+		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
+		public void SetFloat(int id, float value) => floats[id] = value;
+		public float GetFloat(string name) => GetFloat(StringToHash(name));
+		public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
+		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
+		public void SetInteger(int id, int value) => ints[id] = value;
+		public int GetInteger(string name) => GetInteger(StringToHash(name));
+		public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
+
+		// Back to the empty state with no parameters set; no behaviour is told.
+		public void Rebind()
+		{
+			floats.Clear();
+			ints.Clear();
+			bools.Clear();
+			state = 0;
+			stateTime = 0f;
+		}
+
+		public void Update(float deltaTime)
+		{
+			if (state == 0)
+				return;
+			stateTime += deltaTime * speed;
+			if (stateTime >= Length(state))
+				Enter(0);
+		}
+
+		float Length(int hash) => lengths.TryGetValue(hash, out float l) ? l : 1f;
+
+		AnimatorStateInfo Info() => new AnimatorStateInfo(state, stateTime, Length(state));
+
+		void Enter(int hash)
+		{
+			AnimatorStateInfo old = Info();
+			state = hash;
+			stateTime = 0f;
+			if (old.shortNameHash != 0)
+				Notify(old, true);
+			if (hash != 0)
+				Notify(Info(), false);
+		}
+
+		void Notify(AnimatorStateInfo info, bool exit)
+		{
+			foreach (KeyValuePair<StateMachineBehaviour, int> b in behaviours.ToArray())
+			{
+				if (b.Value != 0 && b.Value != info.shortNameHash)
+					continue;
+				if (exit)
+					b.Key.OnStateExit(this, info, 0);
+				else
+					b.Key.OnStateEnter(this, info, 0);
+			}
+		}
+
+		static void Tick(float deltaTime)
+		{
+			foreach (Animator a in FindObjectsOfType<Animator>())
+				if (a.isActiveAndEnabled)
+					a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+		}
+	}
+}

@@ -1,0 +1,82 @@
+// Stand-in for UnityEngine's Material, Shader and MaterialPropertyBlock (Unity not available here):
+// no shading; property values are held and read back as written, by name or by Shader.PropertyToID.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Shader : Object
+	{
+		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+		static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+
+		Shader() { }
+
+		public static Shader Find(string name)
+		{
+			if (!found.TryGetValue(name, out Shader s))
+				found[name] = s = new Shader { name = name };
+			return s;
+		}
+
+		public static int PropertyToID(string name)
+		{
+			if (!ids.TryGetValue(name, out int id))
+				ids[name] = id = ids.Count + 1;
+			return id;
+		}
+	}
+
+	public class Material : Object
+	{
+		internal Dictionary<int, object> props = new Dictionary<int, object>();
+		internal Renderer owner;   // set on the per-renderer copy made by Renderer.material
+
+		internal Material() { }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			props = new Dictionary<int, object>(source.props);
+		}
+
+		public Shader shader { get; set; }
+		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+
+		public bool HasProperty(string name) => props.ContainsKey(Shader.PropertyToID(name));
+		public bool HasProperty(int id) => props.ContainsKey(id);
+		public void SetFloat(string name, float value) => props[Shader.PropertyToID(name)] = value;
+		public void SetFloat(int id, float value) => props[id] = value;
+		public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
+		public float GetFloat(int id) => props.TryGetValue(id, out object v) && v is float f ? f : 0f;
+		public void SetInt(string name, int value) => SetFloat(name, value);
+		public int GetInt(string name) => (int)GetFloat(name);
+		public void SetColor(string name, Color value) => props[Shader.PropertyToID(name)] = value;
+		public void SetColor(int id, Color value) => props[id] = value;
+		public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
+		public Color GetColor(int id) => props.TryGetValue(id, out object v) && v is Color c ? c : default(Color);
+		public void SetVector(string name, Vector4 value) => props[Shader.PropertyToID(name)] = value;
+		public Vector4 GetVector(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) && v is Vector4 c ? c : default(Vector4);
+		public void SetTexture(string name, Texture value) => props[Shader.PropertyToID(name)] = value;
+		public void SetTexture(int id, Texture value) => props[id] = value;
+		public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
+		public Texture GetTexture(int id) => props.TryGetValue(id, out object v) ? v as Texture : null;
+	}
+
+	public sealed class MaterialPropertyBlock
+	{
+		internal Dictionary<int, object> props = new Dictionary<int, object>();
+
+		public bool isEmpty => props.Count == 0;
+		public void Clear() => props.Clear();
+		public void SetFloat(string name, float value) => props[Shader.PropertyToID(name)] = value;
+		public void SetFloat(int id, float value) => props[id] = value;
+		public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
+		public float GetFloat(int id) => props.TryGetValue(id, out object v) && v is float f ? f : 0f;
+		public void SetColor(string name, Color value) => props[Shader.PropertyToID(name)] = value;
+		public Color GetColor(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) && v is Color c ? c : default(Color);
+		public void SetTexture(string name, Texture value) => props[Shader.PropertyToID(name)] = value;
+		public Texture GetTexture(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) ? v as Texture : null;
+	}
+}
