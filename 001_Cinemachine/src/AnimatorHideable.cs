@@ -36,9 +36,7 @@ public class AnimatorHideable : MonoBehaviour, IHideable, IHideableInstant, IFee
         {
             return;
         }
-        // The flag is set to true on show and false on hide, so Hidden reads the opposite of what
-        // its name suggests.
-        hidden = true;
+        hidden = false;
         gameObject.SetActive(true);
         // Rebind resets the animator so the enter state restarts from its first frame even if it
         // was mid-exit.
@@ -52,7 +50,7 @@ public class AnimatorHideable : MonoBehaviour, IHideable, IHideableInstant, IFee
         {
             return;
         }
-        hidden = false;
+        hidden = true;
         if (disableOnExit)
         {
             // With disableOnExit, the object is deactivated through HideInstant only once the exit
@@ -70,7 +68,7 @@ public class AnimatorHideable : MonoBehaviour, IHideable, IHideableInstant, IFee
         {
             return;
         }
-        hidden = true;
+        hidden = false;
         gameObject.SetActive(true);
         animator.Rebind();
         // Normalized time 1 jumps straight to the last frame of the enter state, skipping the
@@ -83,7 +81,7 @@ public class AnimatorHideable : MonoBehaviour, IHideable, IHideableInstant, IFee
         {
             return;
         }
-        hidden = false;
+        hidden = true;
         if (disableOnExit)
         {
             gameObject.SetActive(false);

@@ -6,11 +6,11 @@ public class BallLauncherButtonCopterForce : MonoBehaviour {
 
 	Vector2 forceVector = Vector2.zero;
 
-	void OnCollisonEnter2D(Collider2D other) {
+	void OnCollisionEnter2D(Collision2D other) {
 		if(other.gameObject.layer == 30) {
 			return;
 		}
-		ApplyForce(other.attachedRigidbody, impulse, 0.75f);
+		ApplyForce(other.rigidbody, impulse, 0.75f);
 		
 	}
 

@@ -64,9 +64,8 @@ public class BallLauncherDuo : BallLauncher
 
     public override void ShowInstant()
     {
-        base.ShowInstant();
-        // Checked after the base call, so this uses the hidden flag as the base left it.
         if (hidden) repulsorTip2.SetActive(true);
+        base.ShowInstant();
     }
     
 }

@@ -105,7 +105,6 @@ public class BallLauncherWallToastsCenter : MonoBehaviour
         yield return new WaitForSeconds(fireDelay);
         
         LaunchBall();
-        sfx.PlayFireBall();
         EventExt.Raise(OnFireFeedback);
         yield return new WaitForSeconds(disappearTimer);
 

@@ -75,13 +75,13 @@ public class BreakingSlab : MonoBehaviour, IFragileDamageable
         if(nbTouch == 1)
         {
             // Random.Range with ints excludes the upper bound.
-            ActiveWoodSlab(Random.Range(1,2));
+            ActiveWoodSlab(Random.Range(1,3));
             return;
         }
         
         if(nbTouch == 2)
         {
-            ActiveWoodSlab(Random.Range(3,4));
+            ActiveWoodSlab(Random.Range(3,5));
             return;
         }
         

@@ -52,6 +52,7 @@ public class FallWallManager : MonoBehaviour
                     toasts3DL[j].AddForce((Vector3.right * -toasts2D[j].velocity * -forceMultiplier.GetRandomValue()), ForceMode.Impulse);
                     toasts3DR[j].AddForce((Vector3.right * -toasts2D[j].velocity * -forceMultiplier.GetRandomValue()), ForceMode.Impulse);
                 }
+                break;
             }
         }
     }

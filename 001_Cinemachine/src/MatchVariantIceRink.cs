@@ -14,10 +14,9 @@ public class MatchVariantIceRink : MatchVariant, ISlotReleaseAction {
 
     private Side windDirection;
     /// <summary>
-    /// Static, so the wind side is random only for the first match; later matches keep alternating
-    /// from the last side.
+    /// The wind side is random for the first gust of each match, then alternates.
     /// </summary>
-    private static bool firstTime = true;
+    private bool firstTime = true;
 
     public MinMax windForce;
     private float currentWindForce;
@@ -176,8 +175,7 @@ public class MatchVariantIceRink : MatchVariant, ISlotReleaseAction {
 
     public void SideForce(ToasterSlotButton button, float force)
     {
-        // Side is cast to int as the push sign, so a side with value 0 gives no push.
-        int dir = (int)button.slotSide;
+        int dir = (int)button.slotSide == 0 ? -1 : 1;
 
         // A release of force 1 adds 2 units per second of horizontal velocity.
         button.toaster.rb2d.velocity += new Vector2(dir * 2 * force, 0f);

@@ -271,9 +271,7 @@ public class MenuInputModule : MonoBehaviour
 		else if (selected is UnityEngine.UI.Toggle)
 		{
 			UnityEngine.UI.Toggle tgl = (selected as Toggle);
-			// Toggle is flipped and its event raised manually on top of the pointer events.
 			tgl.isOn = !tgl.isOn;
-			tgl.onValueChanged.Invoke(tgl.isOn);
 		}
 		else if (selected is TMPro.TMP_Dropdown)
 		{

@@ -78,9 +78,10 @@ public class SmashBubble : MonoBehaviour
 
 	private void Update()
 	{
-		if (toaster.Hidden && bubble.activeSelf)
+		if (toaster.Hidden)
 		{
 			bubble.SetActive(false);
+			return;
 		}
 
 		// The bubble shows only while the model is below yLimit.

@@ -35,11 +35,11 @@ public class SpriteButton : MonoBehaviour
     {
         CursorHandler.UnPoint();
         this.spriteRenderer.sprite = this.normal;
-        EventExt.Raise(this.OnMouseDownAction);
     }
 
     protected virtual void OnMouseDown()
     {
+        EventExt.Raise(this.OnMouseDownAction);
         this.MouseClickAction();
     }
 

@@ -50,8 +50,7 @@ public class StepOnToast : MonoBehaviour
     {
         if (bumped)
         {
-            // Euler z is read from 0 to 360, so only the 0 to 35 part of this range can match.
-            if (MathExt.IsBetween(toaster.rotation.eulerAngles.z, -35, 35))
+            if (MathExt.IsBetween(Mathf.DeltaAngle(0f, toaster.rotation.eulerAngles.z), -35, 35))
             {
                 Toast toast = target.GetComponent<Toast>();
 

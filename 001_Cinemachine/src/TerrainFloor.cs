@@ -14,7 +14,7 @@ public class TerrainFloor : MonoBehaviour, IHideable, IHideableInstant
 	/// </summary>
 	private float t = 1f;
 
-	public bool Hidden { get; private set; }
+	public bool Hidden => position == VerticalPosition.Down;
 
 	private void Awake()
 	{

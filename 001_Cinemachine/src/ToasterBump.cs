@@ -302,6 +302,7 @@ public class YoshiBumps
 				if (justLeftGround)
 				{
 					firstYoshiBumpTime = Time.time;
+					currFactor = bumpForceCurve.Evaluate(0f);
 					if (rb2d.velocity.y < 0)
 					{
 						vel.y = 0;
@@ -366,7 +367,7 @@ public class YoshiBumps
 		if (Time.time - lastJumpSoundTime > 0.1f)
 		{
 			var sound = big ? sfx.audioSettings.bigJumpSound : sfx.audioSettings.smallJumpSound;
-			sfx.GetAudioSource().PlayOneShotFromSet(sound);
+			sfx.GetAudioSource().PlayOneShotFromSet(sound, force);
 			lastJumpSoundTime = Time.time;
 		}
 	}
