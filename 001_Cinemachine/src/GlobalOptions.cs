@@ -3,8 +3,8 @@ using UnityEngine.Audio;
 using UnityEngine.Events;
 
 /// <summary>
-/// Options shared by every scene, held for the session. Only the volumes are saved (in
-/// PlayerPrefs, by the option menu).
+/// Options shared by every scene, held for the session. The option menu saves them in PlayerPrefs;
+/// the language and the volumes are read back here.
 /// </summary>
 public static class GlobalOptions
 {
@@ -17,7 +17,7 @@ public static class GlobalOptions
 	public static UnityAction OnLanguageChange;
 	public static bool tennisMode;
 
-	public static SupportedLanguages language { get; set; } = Application.systemLanguage.ToSupportedLanguage();
+	public static SupportedLanguages language { get; set; } = (SupportedLanguages)PlayerPrefs.GetInt("C_Language", (int)Application.systemLanguage.ToSupportedLanguage());
 	public static KeyboardLayout keyboardLayout { get; set; } = GetKeyboardLayout();
 
 	public static KeyboardLayout GetKeyboardLayout()

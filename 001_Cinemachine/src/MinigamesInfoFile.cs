@@ -14,4 +14,5 @@ public class MinigamesInfoFile : ScriptableObject {
     /// </summary>
     public Sprite logo;     //Logo when unlocked, if not, icon.
     public string title, playerDescript;    //Title and short description.
+    public string sceneName;
 }
