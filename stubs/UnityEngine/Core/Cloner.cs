@@ -77,15 +77,20 @@ namespace UnityEngine
 		}
 
 		/// <summary>Gives null serialized fields of the game's types the value Unity's serializer gives them:
-		/// "" for strings, empty arrays and lists, new instances of [Serializable] classes.</summary>
+		/// "" for strings, empty arrays and lists, new instances of [Serializable] classes (also inside those already set).</summary>
 		internal static void FillNulls(object o, int depth)
 		{
 			foreach (FieldInfo f in Fields(o.GetType()))
 			{
 				Type ft = f.FieldType;
-				if (f.DeclaringType.Assembly == stubs || ft.IsValueType || typeof(Object).IsAssignableFrom(ft)
-					|| f.GetValue(o) != null) continue;
-				object v;
+				if (f.DeclaringType.Assembly == stubs || ft.IsValueType || typeof(Object).IsAssignableFrom(ft)) continue;
+				object v = f.GetValue(o);
+				if (v != null)
+				{
+					if (depth < MaxDepth && ft != typeof(string) && !ft.IsArray && !IsList(ft) && ft.Assembly != stubs)
+						FillNulls(v, depth + 1);
+					continue;
+				}
 				if (ft == typeof(string)) v = "";
 				else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
 				else if (IsList(ft)) v = Activator.CreateInstance(ft);
