@@ -116,6 +116,10 @@ public class MatchVariant : MonoBehaviour
 			mainContainer.SetActive(false);
 		}
 		
+		MatchVariantHandler.SetActiveDefaultBall(true);
+		MatchVariantHandler.SetActiveDefaultLauncherButton(true);
+		MatchVariantHandler.SetActiveDefaultLauncherTube(true);
+		VariantModifiers.UnscaleEverything();
 		MatchTerrain.SetClassicSlabActive(true);
 		MatchTerrain.SetDefaultCeilingVisible(AnimVisibleState.On);
 		DoorButton.SetAllVisible(true, true);

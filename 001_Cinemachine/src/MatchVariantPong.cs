@@ -31,6 +31,7 @@ public class MatchVariantPong : MatchVariant
     public Animator animator;
 
     Material defaultCameraFilter;
+    float[] defaultRepulsorsScaleX;
 
     private void Start()
     {
@@ -135,6 +136,13 @@ public class MatchVariantPong : MatchVariant
         MatchTerrain.Current.SetActiveTopTiltedCollider(true);
 
         ReplayMaster.camera.defaultMaterial = defaultCameraFilter;
+
+        for (int i = 0; i < MatchTerrain.Current.repulsorsTransform.Length; i++)
+        {
+            Vector3 repulsorsScale = MatchTerrain.Current.repulsorsTransform[i].localScale;
+            repulsorsScale.x = defaultRepulsorsScaleX[i];
+            MatchTerrain.Current.repulsorsTransform[i].localScale = repulsorsScale;
+        }
     }
 
     public void SetObjectFixationAll(bool fix)
@@ -177,10 +185,12 @@ public class MatchVariantPong : MatchVariant
     private void HandleRepulsors()
     {
         Vector3 repulsorsScale = Vector3.one;
-        // Zero X scale flattens each repulsor horizontally; StopVariant does not restore it.
+        // Zero X scale flattens each repulsor horizontally; StopVariant gives the saved scale back.
+        defaultRepulsorsScaleX = new float[MatchTerrain.Current.repulsorsTransform.Length];
         for (int i = 0; i < MatchTerrain.Current.repulsorsTransform.Length; i++)
         {
             repulsorsScale = MatchTerrain.Current.repulsorsTransform[i].localScale;
+            defaultRepulsorsScaleX[i] = repulsorsScale.x;
             repulsorsScale.x = 0;
             MatchTerrain.Current.repulsorsTransform[i].localScale = repulsorsScale;
         }

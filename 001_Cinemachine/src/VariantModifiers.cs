@@ -36,6 +36,7 @@ public class VariantModifiers
 
      public static void UnscaleEverything()
      {
+         CurrentScale = 1;
          Toaster.ScaleAll(1);
          Toast.ScaleAll(1);
      }

@@ -1,0 +1,61 @@
+using UnityEngine;
+using Xunit;
+using static Parts;
+
+namespace VariantsA
+{
+	public class ClaustrophobiaTests : World
+	{
+		[Fact]
+		public void AfterTheServeTheFloorRisesToTheSawsWhichKillAndTheWinnerScores()
+		{
+			DamageCollider saws = null;
+			Transform halo = null;
+			AnimatorHideable ceilingSaws = null;
+			Color ambient = RenderSettings.ambientLight;
+			var a = RigA.Start<MatchVariantClaustrophobia>(out var v, c =>
+			{
+				var f = c.GetComponent<ClaustrophobiaFeedbacks>();
+				var line = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
+				Set(f, "ascendDuration", 2f);
+				Set(f, "descendDuration", 1f);
+				Set(f, "curve", line);
+				Set(f, "doorOpenCurve", line);
+				Set(f, "ceilingAppearTime", 0.5f);
+				Set(f, "deathAmbientLightColor", Color.red);
+				Set(f, "ceilingSaws", ceilingSaws = RigA.Hideable(c, "Ceiling Saws"));
+				Set(f, "haloBase", halo = Go("Halo", c.mainContainer.transform, 0f, -1f).transform);
+				saws = RigA.Part<DamageCollider>(c, "Saws", 0f, 20f);
+				Box(saws.gameObject, 4f, 1f);
+				Set(c, "damageCollider", saws);
+				Set(c, "drawTV", RigA.Hideable(c, "Draw TV"));
+			});
+			var ground = a.terrain.groundVisual.transform;
+			RigA.Run(1f);
+			Assert.Equal(-0.5f, ground.position.y);
+			Assert.False(ceilingSaws.gameObject.activeSelf);
+
+			Assert.True(a.Serve());
+			RigA.Run(2.5f);
+			Assert.Equal(7.5f, ground.position.y, 3);
+			Assert.Equal(7f, halo.position.y, 3);
+			Assert.Equal(8f, a.terrain.classicGroundSlab.transform.position.y, 3);
+			Assert.Equal(3f + 3f * 1.3f, a.doors.doors[0].localPosition.y, 3);
+			Assert.True(ceilingSaws.gameObject.activeSelf && !ceilingSaws.Hidden);
+			Assert.Equal(Color.red, RenderSettings.ambientLight);
+
+			// The saws reach the right team: both die, the floor goes down, the left team scores.
+			saws.transform.position = new Vector3(4.5f, 0.6f, 0f);
+			RigA.Run(0.1f);
+			Assert.True(a.toasters[2].toasterLife.isDead && a.toasters[3].toasterLife.isDead);
+			Assert.False(a.toasters[0].toasterLife.isDead);
+			Assert.True(Arena.RunUntil(() => Match.ScoreBurners == 1, 2f));
+			Assert.Equal(-0.5f, ground.position.y, 3);
+
+			RigA.Stopped(a, v);
+			Assert.Equal(ambient, RenderSettings.ambientLight);
+			Assert.False(v.GetComponent<ClaustrophobiaFeedbacks>().enabled);
+			Assert.False(ceilingSaws.gameObject.activeSelf);
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+using static Parts;
+
+namespace VariantsB
+{
+	public class ElectricSlabTests : World
+	{
+		[Fact]
+		public void ARandomSlabFlashesThriceThenTheArcPinsAndBurnsWhatItHitsUntilStopped()
+		{
+			var on = RigB.Mat();
+			var a = RigB.Start<MatchVariantElectricSlab>(out var v, (_, x) =>
+			{
+				x.on = on;
+				x.off = RigB.Mat();
+				x.prop = RigB.Renderer(x.mainContainer.transform, "Prop", 4, 0f, 7f);
+				x.ancorStartPos = Go("Anchor", x.prop.transform).transform;
+				x.slabs = new[] { -4f, 0f, 4f }.Select(px => RigB.Renderer(x.mainContainer.transform, "Slab", 2, px, -0.25f)).ToArray();
+				x.spark = RigB.Part<ParticleSystem>(x, "Spark");
+				x.electricArc = RigB.Part<LineRenderer>(x, "Arc");
+				x.electricArc.gameObject.SetActive(false);
+				x.railTimeTravel = 2f;
+				x.arcDuration = 2f;
+				x.randomWaitTime = new MinMax(0.5f, 0.5f);
+			});
+			Assert.True(a.Serve());
+			a.ball.rb2d.gravityScale = 0f;
+			a.ball.rb2d.position = new Vector2(9f, 6f);
+
+			// Counts the flashes of each slab until the arc strikes.
+			var flashes = new int[3];
+			var lit = new bool[3];
+			Assert.True(Arena.RunUntil(() =>
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					bool now = v.slabs[i].sharedMaterials[1] == on;
+					if (now && !lit[i]) flashes[i]++;
+					lit[i] = now;
+				}
+				return v.electricArc.gameObject.activeSelf;
+			}, 4f));
+			int slab = System.Array.IndexOf(flashes, 3);
+			Assert.Equal(3, flashes.Sum());
+			Assert.True(slab >= 0);
+
+			// A toast on the arc's line is caught: burned, and held where it was hit.
+			Vector3 from = v.ancorStartPos.position, to = v.slabs[slab].transform.position;
+			var toast = a.toastPool.SpawnToast(Vector3.Lerp(from, to, 0.5f), Quaternion.identity);
+			Engine.Step(1f / 60f);
+			Assert.Equal(1f, toast.burnedRatio);
+			Vector2 caught = toast.rb2D.position;
+			toast.rb2D.velocity = new Vector2(3f, 0f);
+			Engine.Run(0.3f);
+			Assert.True(Vector2.Distance(caught, toast.rb2D.position) < 0.1f);
+
+			RigB.Stopped(a, v);
+			toast.rb2D.velocity = new Vector2(3f, 0f);
+			Engine.Run(0.3f);
+			Assert.True(toast.rb2D.position.x - caught.x > 0.5f);
+		}
+	}
+}
