@@ -65,14 +65,11 @@ public class Arena
 		a.leftGoal = a.GoalAt("Left Goal", -9.5f, PlayerTeam.RightTeam);
 		a.rightGoal = a.GoalAt("Right Goal", 9.5f, PlayerTeam.LeftTeam);
 
-		var ballGo = Go("Ball", a.root, 0f, 3f, Parts.Ball);
-		Body(ballGo, 1f);
-		ballGo.AddComponent<CircleCollider2D>().radius = 0.4f;
-		a.ball = ballGo.AddComponent<Ball>();
-		a.ball.visual = Go("Visual", ballGo.transform);
+		a.ball = Ball<Ball>("Ball", a.root, 1f);
+		a.ball.gameObject.AddComponent<BallDamageFragiles>();
 
-		a.BuildLauncher();
-		a.BuildButton();
+		a.launcher = Launcher<BallLauncher>("Ball Launcher", a.root);
+		a.button = Button<BallLauncherButton>("Ball Launcher Button", a.root);
 
 		a.handler = Add<MatchVariantHandler>("Variant Handler", a.root);
 		a.handler.brain = ScriptableObject.CreateInstance<ProbaBrain>();
@@ -126,10 +123,10 @@ public class Arena
 
 	public bool ServeReady => !button.Hidden && button.MechanismEnabled;
 
-	/// <summary>Pushes the serve button to its stop, as a toaster landing on it does.</summary>
-	public void PressServe()
+	/// <summary>Pushes the serve button (or b) to its stop, as a toaster landing on it does.</summary>
+	public void PressServe(BallLauncherButton b = null)
 	{
-		var press = button.buttonCollider;
+		var press = (b ?? button).buttonCollider;
 		press.rb2d.position = press.slider.connectedAnchor + Vector2.up * press.slider.limits.min;
 	}
 
@@ -191,8 +188,8 @@ public class Arena
 		terrain.ceilingCollider = Box(Go("Ceiling", terrain.transform, 0f, 8.5f), 20f, 1f);
 		terrain.classicGroundSlab = Add<MeshRenderer>("Classic Ground Slab", terrain.transform);
 		terrain.fieldSides = Add<MeshRenderer>("Field Sides", terrain.transform);
-		terrain.defaultCeiling = Hideable("Default Ceiling", AnimVisibleState.On);
-		terrain.dome = Hideable("Dome", AnimVisibleState.Off);
+		terrain.defaultCeiling = Hideable("Default Ceiling", terrain.transform, AnimVisibleState.On);
+		terrain.dome = Hideable("Dome", terrain.transform, AnimVisibleState.Off);
 
 		doors = Add<Doors>("Doors", root);
 		doors.doors = new[] { Go("Left Door", doors.transform, -9.5f, 3f).transform, Go("Right Door", doors.transform, 9.5f, 3f).transform };
@@ -200,19 +197,31 @@ public class Arena
 		Add<DoorButton>("Right Door Button", root, 8f, 3f);
 	}
 
-	AnimatorHideable Hideable(string name, AnimVisibleState start)
+	public static AnimatorHideable Hideable(string name, Transform parent, AnimVisibleState start)
 	{
-		var go = Go(name, terrain.transform);
+		var go = Go(name, parent);
 		go.AddComponent<Animator>();
 		var hideable = go.AddComponent<AnimatorHideable>();
 		hideable.startingState = start;
 		return hideable;
 	}
 
-	void BuildLauncher()
+	/// <summary>A ball on layer Ball at (0, 3) with a visual child.</summary>
+	public static T Ball<T>(string name, Transform parent, float gravityScale) where T : Ball
 	{
-		var go = Go("Ball Launcher", root, 0f, 0f);
-		launcher = go.AddComponent<BallLauncher>();
+		var go = Go(name, parent, 0f, 3f, Parts.Ball);
+		Body(go, gravityScale);
+		go.AddComponent<CircleCollider2D>().radius = 0.4f;
+		var ball = go.AddComponent<T>();
+		ball.visual = Go("Visual", go.transform);
+		return ball;
+	}
+
+	/// <summary>A launcher tube with the parts its animation, fire and sounds use.</summary>
+	public static T Launcher<T>(string name, Transform parent) where T : BallLauncher
+	{
+		var go = Go(name, parent);
+		var launcher = go.AddComponent<T>();
 		launcher.animator = go.AddComponent<Animator>();
 		launcher.rotatingPart = Go("Rotating Part", go.transform, 0f, 1f).transform;
 		launcher.ballAnchor = Go("Ball Anchor", launcher.rotatingPart, 0f, 1f).transform;
@@ -223,12 +232,14 @@ public class Arena
 		launcher.angleRange = 30f;
 		launcher.sfx = Silent(go.AddComponent<BallLauncherSFX>());
 		launcher.sfx.source = go.AddComponent<AudioSource>();
+		return launcher;
 	}
 
-	void BuildButton()
+	/// <summary>A serve button whose press slides down to its stop.</summary>
+	public static T Button<T>(string name, Transform parent) where T : BallLauncherButton
 	{
-		var go = Go("Ball Launcher Button", root, 0f, 2.5f);
-		button = go.AddComponent<BallLauncherButton>();
+		var go = Go(name, parent, 0f, 2.5f);
+		var button = go.AddComponent<T>();
 		button.animator = go.AddComponent<Animator>();
 		button.yPosition = 2.5f;
 		button.mainParent = Go("Main Parent", go.transform);
@@ -255,6 +266,7 @@ public class Arena
 			slider.connectedAnchor = body.position;
 			button.EnableButtonMechanism();
 		};
+		return button;
 	}
 
 	void BuildIntro()

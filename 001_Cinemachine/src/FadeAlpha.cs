@@ -3,13 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Fades the alpha of fadedComponent between minMax.min (progress 0) and minMax.max (progress 1).
 /// </summary>
-public abstract class FadeAlpha<T> : MonoBehaviour where T : Component
+public abstract class FadeAlpha<T> : TweenBehaviour where T : Component
 {
-	public TweenProgress tween = new TweenProgress(0.3f) { unscaledTime = true };
 	public MinMax minMax = new MinMax(0f, 1f);
 	public T fadedComponent;
 
-	protected abstract void SetAlpha(float alpha);
+	protected FadeAlpha() : base(0.3f) { }
 
 	protected virtual void Awake()
 	{
@@ -43,14 +42,5 @@ public abstract class FadeAlpha<T> : MonoBehaviour where T : Component
 	public void StopFade()
 	{
 		tween.PauseTween();
-	}
-
-	protected virtual void Update()
-	{
-		if (!tween.Updating)
-			return;
-
-		tween.UpdateTween();
-		SetAlpha(minMax.Lerp(tween.Progress));
 	}
 }

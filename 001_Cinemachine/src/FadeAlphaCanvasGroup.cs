@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class FadeAlphaCanvasGroup : FadeAlpha<CanvasGroup>
 {
-	protected override void SetAlpha(float alpha)
+	protected override void Apply()
 	{
-		fadedComponent.alpha = alpha;
+		fadedComponent.alpha = minMax.Lerp(tween.Progress);
 	}
 }

@@ -3,10 +3,10 @@ using UnityEngine.UI;
 
 public class FadeAlphaImage : FadeAlpha<Image>
 {
-	protected override void SetAlpha(float alpha)
+	protected override void Apply()
 	{
 		Color color = fadedComponent.color;
-		color.a = alpha;
+		color.a = minMax.Lerp(tween.Progress);
 		fadedComponent.color = color;
 	}
 }

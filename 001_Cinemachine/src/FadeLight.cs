@@ -3,12 +3,13 @@ using UnityEngine;
 /// <summary>
 /// Fades the light's intensity between 0 and the intensity it starts with.
 /// </summary>
-public class FadeLight : MonoBehaviour
+public class FadeLight : TweenBehaviour
 {
 	public Light fadedLight;
-	public TweenProgress tween = new TweenProgress(1f);
 
 	float maxIntensity;
+
+	public FadeLight() : base(1f, false) { }
 
 	void Awake()
 	{
@@ -24,7 +25,7 @@ public class FadeLight : MonoBehaviour
 		{
 			tween.PauseTween();
 			tween.Progress = visible ? 1f : 0f;
-			fadedLight.intensity = maxIntensity * tween.Progress;
+			Apply();
 		}
 		else
 		{
@@ -32,12 +33,8 @@ public class FadeLight : MonoBehaviour
 		}
 	}
 
-	void Update()
+	protected override void Apply()
 	{
-		if (!tween.Updating)
-			return;
-
-		tween.UpdateTween();
 		fadedLight.intensity = maxIntensity * tween.Progress;
 	}
 }

@@ -3,11 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Plays the canvas group's alpha from alpha.min to alpha.max.
 /// </summary>
-public class TweenAlphaCanvasGroup : MonoBehaviour
+public class TweenAlphaCanvasGroup : TweenBehaviour
 {
 	public CanvasGroup canvasGroup;
-	public TweenProgress tween = new TweenProgress(0.2f) { unscaledTime = true };
 	public MinMax alpha = new MinMax(0f, 1f);
+
+	public TweenAlphaCanvasGroup() : base(0.2f) { }
 
 	void Awake()
 	{
@@ -18,15 +19,11 @@ public class TweenAlphaCanvasGroup : MonoBehaviour
 	public void StartTween()
 	{
 		tween.RestartTween();
-		canvasGroup.alpha = alpha.Lerp(tween.Progress);
+		Apply();
 	}
 
-	void Update()
+	protected override void Apply()
 	{
-		if (!tween.Updating)
-			return;
-
-		tween.UpdateTween();
 		canvasGroup.alpha = alpha.Lerp(tween.Progress);
 	}
 }

@@ -4,14 +4,15 @@ using UnityEngine;
 /// <summary>
 /// Moves the object's local position to one of its points, at once or over the tween.
 /// </summary>
-public class TweenBetweenPoints : MonoBehaviour
+public class TweenBetweenPoints : TweenBehaviour
 {
 	public List<Vector3> points = new List<Vector3>();
-	public TweenProgress tween = new TweenProgress(0.2f) { unscaledTime = true };
 	public TweenEasing easing = TweenEasing.EaseOut;
 
 	Vector3 from;
 	Vector3 to;
+
+	public TweenBetweenPoints() : base(0.2f) { }
 
 	public void TeleportToPoint(int index)
 	{
@@ -26,12 +27,8 @@ public class TweenBetweenPoints : MonoBehaviour
 		tween.RestartTween();
 	}
 
-	void Update()
+	protected override void Apply()
 	{
-		if (!tween.Updating)
-			return;
-
-		tween.UpdateTween();
 		transform.localPosition = Vector3.LerpUnclamped(from, to, tween.WithEasing(easing));
 	}
 }

@@ -3,11 +3,12 @@ using UnityEngine;
 /// <summary>
 /// Scales the object uniformly between scale.min (progress 0) and scale.max (progress 1).
 /// </summary>
-public class TweenScaleUniform : MonoBehaviour
+public class TweenScaleUniform : TweenBehaviour
 {
-	public TweenProgress tween = new TweenProgress(0.15f) { unscaledTime = true };
 	public TweenEasing easing = TweenEasing.EaseOut;
 	public MinMax scale = new MinMax(1f, 1.1f);
+
+	public TweenScaleUniform() : base(0.15f) { }
 
 	public void StartTween(ProgressDirection direction)
 	{
@@ -15,12 +16,8 @@ public class TweenScaleUniform : MonoBehaviour
 		tween.StartTween();
 	}
 
-	void Update()
+	protected override void Apply()
 	{
-		if (!tween.Updating)
-			return;
-
-		tween.UpdateTween();
 		transform.localScale = Vector3.one * scale.LerpUnclamped(tween.WithEasing(easing));
 	}
 }

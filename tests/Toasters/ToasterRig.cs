@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using static Parts;
 
 // The arena (host's Arena and ToasterBuilder) with the toaster parts those leave out: each slot's
-// burner, magnet and eject curve, the air-bump curve, the crush check on the ground check, a side
-// ground check for flips, the pick-up with its floating hint, and the toasts' magnet follower.
+// burner and magnet, the crush check on the ground check, a side ground check for flips, the
+// pick-up with its floating hint, and the toasts' magnet follower.
 // Also a bot (ToasterRandomIA, ToasterSecurityIA) with two slots.
 static class ToasterRig
 {
@@ -28,9 +28,7 @@ static class ToasterRig
 		{
 			Add<ToastBurner>("Burner", slot.transform).button = slot;
 			Add<ToastMagnet>("Magnet", slot.transform, 0f, 0.4f).slot = slot;
-			slot.ejector.ejectForceCurve = new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f));
 		}
-		t.toasterBump.yoshiBumps.bumpForceCurve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0f));
 		t.groundChecks[0].gameObject.AddComponent<StepOnToast>().toaster = t.transform;
 		// A check on the right side, looking down when the toaster lies on that side.
 		var side = Add<GroundCheck>("Side Check", t.transform, 0.62f, 0.5f, Parts.Toaster);
@@ -45,12 +43,7 @@ static class ToasterRig
 		hint.iconView = Add<InputIconView>("Icon", hint.transform);
 		hint.iconView.image = Add<Image>("Background", hint.transform);
 		hint.iconView.text = Add<Text>("Glyph", hint.transform);
-		var table = ScriptableObject.CreateInstance<RewiredIconLookTable>();
-		table.keyboardIconMap = ScriptableObject.CreateInstance<KeyboardIconMap>();
-		var pad = ScriptableObject.CreateInstance<ControllerIconMap>();
-		pad.GUID = "83b427e4-086f-47f3-bb06-be266abd1ca5";
-		table.controllerIconMaps.Add(pad);
-		hint.iconView.lookTable = table;
+		MenuScenes.Icons(hint.gameObject);
 		t.gameObject.AddComponent<ToasterPickUpToast>().hint = hint;
 	}
 

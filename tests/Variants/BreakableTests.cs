@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class BreakableTests : World
 	{
@@ -22,8 +22,7 @@ namespace VariantsB
 
 		static Arena Served<T>(out T v, Action<Arena, T> setup, int players = 1) where T : MatchVariant
 		{
-			var a = RigB.Start(out v, setup, players);
-			a.ball.gameObject.AddComponent<BallDamageFragiles>();
+			var a = Rig.Start(out v, setup, players, 7);
 			Assert.True(a.Serve());
 			a.ball.rb2d.gravityScale = 0f;
 			a.ball.rb2d.velocity = Vector2.zero;
@@ -36,7 +35,7 @@ namespace VariantsB
 			BreakableShutter shutter = null;
 			var a = Served<MatchVariantBreakableShutter>(out var v, (_, x) =>
 			{
-				shutter = RigB.Part<BreakableShutter>(x, "Shutter", 0f, 4f);
+				shutter = Rig.Part<BreakableShutter>(x, "Shutter", 0f, 4f);
 				Box(shutter.gameObject, 2f, 0.5f);
 				shutter.shutters = Looks(shutter.transform, 3);
 				shutter.explode = shutter.gameObject.AddComponent<ParticleSystem>();
@@ -58,7 +57,7 @@ namespace VariantsB
 			Assert.Equal(-1, stage());
 			Assert.False(shutter.GetComponent<Collider2D>().enabled);
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			a.handler.PlayVariant(v);
 			Assert.Equal(0, stage());
 			Assert.True(shutter.GetComponent<Collider2D>().enabled);
@@ -73,7 +72,7 @@ namespace VariantsB
 				x.ballLauncher = arena.launcher;
 				x.breakingSlabs = new[] { -1.5f, 0f, 1.5f }.Select(px =>
 				{
-					var slab = RigB.Part<BreakingSlab>(x, "Slab", px, -0.25f);
+					var slab = Rig.Part<BreakingSlab>(x, "Slab", px, -0.25f);
 					slab.col2D = Box(slab.gameObject, 1.4f, 0.5f);
 					slab.woodSlabs = Looks(slab.transform, 5);
 					slab.explode = slab.gameObject.AddComponent<ParticleSystem>();
@@ -102,7 +101,7 @@ namespace VariantsB
 			Assert.False(slab.col2D.enabled);
 			Assert.True(v.breakingSlabs[0].woodSlabs[0].activeSelf);
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.All(Toaster.Currents, t => Assert.True(t.toasterFallFailSafe.enabled && !t.smashBubble.gameObject.activeSelf));
 		}
 

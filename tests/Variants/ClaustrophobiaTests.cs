@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsA
+namespace VariantTests
 {
 	public class ClaustrophobiaTests : World
 	{
@@ -13,7 +13,7 @@ namespace VariantsA
 			Transform halo = null;
 			AnimatorHideable ceilingSaws = null;
 			Color ambient = RenderSettings.ambientLight;
-			var a = RigA.Start<MatchVariantClaustrophobia>(out var v, c =>
+			var a = Rig.Start<MatchVariantClaustrophobia>(out var v, (_, c) =>
 			{
 				var f = c.GetComponent<ClaustrophobiaFeedbacks>();
 				var line = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
@@ -23,20 +23,20 @@ namespace VariantsA
 				Set(f, "doorOpenCurve", line);
 				Set(f, "ceilingAppearTime", 0.5f);
 				Set(f, "deathAmbientLightColor", Color.red);
-				Set(f, "ceilingSaws", ceilingSaws = RigA.Hideable(c, "Ceiling Saws"));
+				Set(f, "ceilingSaws", ceilingSaws = Rig.Hideable(c, "Ceiling Saws"));
 				Set(f, "haloBase", halo = Go("Halo", c.mainContainer.transform, 0f, -1f).transform);
-				saws = RigA.Part<DamageCollider>(c, "Saws", 0f, 20f);
+				saws = Rig.Part<DamageCollider>(c, "Saws", 0f, 20f);
 				Box(saws.gameObject, 4f, 1f);
 				Set(c, "damageCollider", saws);
-				Set(c, "drawTV", RigA.Hideable(c, "Draw TV"));
+				Set(c, "drawTV", Rig.Hideable(c, "Draw TV"));
 			});
 			var ground = a.terrain.groundVisual.transform;
-			RigA.Run(1f);
+			Rig.Run(1f);
 			Assert.Equal(-0.5f, ground.position.y);
 			Assert.False(ceilingSaws.gameObject.activeSelf);
 
 			Assert.True(a.Serve());
-			RigA.Run(2.5f);
+			Rig.Run(2.5f);
 			Assert.Equal(7.5f, ground.position.y, 3);
 			Assert.Equal(7f, halo.position.y, 3);
 			Assert.Equal(8f, a.terrain.classicGroundSlab.transform.position.y, 3);
@@ -46,13 +46,13 @@ namespace VariantsA
 
 			// The saws reach the right team: both die, the floor goes down, the left team scores.
 			saws.transform.position = new Vector3(4.5f, 0.6f, 0f);
-			RigA.Run(0.1f);
+			Rig.Run(0.1f);
 			Assert.True(a.toasters[2].toasterLife.isDead && a.toasters[3].toasterLife.isDead);
 			Assert.False(a.toasters[0].toasterLife.isDead);
 			Assert.True(Arena.RunUntil(() => Match.ScoreBurners == 1, 2f));
 			Assert.Equal(-0.5f, ground.position.y, 3);
 
-			RigA.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.Equal(ambient, RenderSettings.ambientLight);
 			Assert.False(v.GetComponent<ClaustrophobiaFeedbacks>().enabled);
 			Assert.False(ceilingSaws.gameObject.activeSelf);

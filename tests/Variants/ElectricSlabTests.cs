@@ -4,28 +4,28 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class ElectricSlabTests : World
 	{
 		[Fact]
 		public void ARandomSlabFlashesThriceThenTheArcPinsAndBurnsWhatItHitsUntilStopped()
 		{
-			var on = RigB.Mat();
-			var a = RigB.Start<MatchVariantElectricSlab>(out var v, (_, x) =>
+			var on = Rig.Mat();
+			var a = Rig.Start<MatchVariantElectricSlab>(out var v, (_, x) =>
 			{
 				x.on = on;
-				x.off = RigB.Mat();
-				x.prop = RigB.Renderer(x.mainContainer.transform, "Prop", 4, 0f, 7f);
+				x.off = Rig.Mat();
+				x.prop = Rig.Renderer(x.mainContainer.transform, "Prop", 4, 0f, 7f);
 				x.ancorStartPos = Go("Anchor", x.prop.transform).transform;
-				x.slabs = new[] { -4f, 0f, 4f }.Select(px => RigB.Renderer(x.mainContainer.transform, "Slab", 2, px, -0.25f)).ToArray();
-				x.spark = RigB.Part<ParticleSystem>(x, "Spark");
-				x.electricArc = RigB.Part<LineRenderer>(x, "Arc");
+				x.slabs = new[] { -4f, 0f, 4f }.Select(px => Rig.Renderer(x.mainContainer.transform, "Slab", 2, px, -0.25f)).ToArray();
+				x.spark = Rig.Part<ParticleSystem>(x, "Spark");
+				x.electricArc = Rig.Part<LineRenderer>(x, "Arc");
 				x.electricArc.gameObject.SetActive(false);
 				x.railTimeTravel = 2f;
 				x.arcDuration = 2f;
 				x.randomWaitTime = new MinMax(0.5f, 0.5f);
-			});
+			}, 1, 7);
 			Assert.True(a.Serve());
 			a.ball.rb2d.gravityScale = 0f;
 			a.ball.rb2d.position = new Vector2(9f, 6f);
@@ -57,7 +57,7 @@ namespace VariantsB
 			Engine.Run(0.3f);
 			Assert.True(Vector2.Distance(caught, toast.rb2D.position) < 0.1f);
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			toast.rb2D.velocity = new Vector2(3f, 0f);
 			Engine.Run(0.3f);
 			Assert.True(toast.rb2D.position.x - caught.x > 0.5f);

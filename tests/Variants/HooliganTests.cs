@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsA
+namespace VariantTests
 {
 	public class HooliganTests : World
 	{
@@ -29,26 +29,26 @@ namespace VariantsA
 		{
 			ToasterSecurityIA security = null;
 			PixelateHooligan pixelate = null;
-			var a = RigA.Start<MatchVariantHooligan>(out var v, h =>
+			var a = Rig.Start<MatchVariantHooligan>(out var v, (_, h) =>
 			{
 				h.guestEntrance = h.gameObject.AddComponent<Animation>();
 				h.guestEntrance.clip = new AnimationClip("Guest Entrance", 3f);
 				h.ceilingTrap = Go("Ceiling Trap", h.mainContainer.transform, 0f, 8f).transform;
 				h.tvAlert = Go("TV Alert", h.mainContainer.transform);
-				h.ceilTrapMaterial = RigA.Mat();
+				h.ceilTrapMaterial = Rig.Mat();
 				h.ceilTrapColor = Color.green;
 				h.darkColor = Color.blue;
 				h.beacons = Go("Beacons", h.mainContainer.transform);
-				h.pixelFilter = RigA.Mat();
+				h.pixelFilter = Rig.Mat();
 				h.hooliganIA = Bot<ToasterRandomIA>(h, 0f, 8f, 1f);
 				h.hooliganIA.startPos = new Vector3(0f, 8f, 0f);
 				pixelate = h.hooliganIA.gameObject.AddComponent<PixelateHooligan>();
 				pixelate.meshRenderer = h.hooliganIA.gameObject.AddComponent<MeshRenderer>();
-				pixelate.imageEffect = RigA.Mat();
+				pixelate.imageEffect = Rig.Mat();
 				security = Bot<ToasterSecurityIA>(h, 8f, 2f, 0f);
 				security.hooligan = h.hooliganIA.transform;
 				h.securitysIA = new System.Collections.Generic.List<ToasterSecurityIA> { security };
-				var entrance = RigA.Part<EnableColliderIA>(h, "Entrance", 0f, 6f);
+				var entrance = Rig.Part<EnableColliderIA>(h, "Entrance", 0f, 6f);
 				entrance.col2d = Box(entrance.gameObject, 2f, 1f, 0f, true);
 			});
 			var intruder = v.hooliganIA;
@@ -58,7 +58,7 @@ namespace VariantsA
 
 			Assert.True(a.Serve());
 			Assert.True(v.guestEntrance.isPlaying);
-			RigA.Run(1f);
+			Rig.Run(1f);
 			Assert.Equal(8f, intruder.transform.position.y);
 			Assert.True(pixelate.imageEffect.GetFloat("_MaxX") > pixelate.imageEffect.GetFloat("_MinX"));
 
@@ -78,7 +78,7 @@ namespace VariantsA
 			Assert.True(Arena.RunUntil(() => security.rightSlot.IsPressed, 1f));
 			Assert.False(security.leftSlot.IsPressed);
 
-			RigA.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.True(a.terrain.ceilingCollider.enabled);
 			Assert.Equal(new Vector3(0f, 8f, 0f), v.ceilingTrap.position);
 			Assert.Equal(Color.white, RenderSettings.ambientSkyColor);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class IceRinkTests : World
 	{
@@ -34,28 +34,28 @@ namespace VariantsB
 		[Fact]
 		public void SlotReleasesPushSidewaysAndWindGustsAlternateSides()
 		{
-			var ice = RigB.Mat();
+			var ice = Rig.Mat();
 			StartIceAnim frost = null;
-			var a = RigB.Start<MatchVariantIceRink>(out var v, (arena, x) =>
+			var a = Rig.Start<MatchVariantIceRink>(out var v, (arena, x) =>
 			{
-				var field = RigB.Mat();
+				var field = Rig.Mat();
 				arena.terrain.classicGroundSlab.sharedMaterials = arena.terrain.fieldSides.sharedMaterials = new[] { field, field };
 				arena.terrain.groundTrapDoors = new MeshRenderer[0];
 				x.iceMat = ice;
-				x.windAnimator = RigB.Part<Animator>(x, "Wind");
-				x.animIntro = RigB.Part<Animator>(x, "Intro");
-				x.snowParticle = RigB.Part<ParticleSystem>(x, "Snow");
-				x.terrain = RigB.Part<Transform>(x, "Ice Terrain");
+				x.windAnimator = Rig.Part<Animator>(x, "Wind");
+				x.animIntro = Rig.Part<Animator>(x, "Intro");
+				x.snowParticle = Rig.Part<ParticleSystem>(x, "Snow");
+				x.terrain = Rig.Part<Transform>(x, "Ice Terrain");
 				x.scaleAllAxes = new() { x.terrain.gameObject.AddComponent<ScaleAllAxes>() };
 				x.acceleration = x.accelerationSnow = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
 				x.windForce = new MinMax(10f, 10f);
 				x.windDuration = new MinMax(0.5f, 0.5f);
 				x.waitDuration = new MinMax(0.8f, 0.8f);
-				frost = RigB.Part<StartIceAnim>(x, "Frost");
+				frost = Rig.Part<StartIceAnim>(x, "Frost");
 				frost.iceMat = ice;
 				frost.sparkles = frost.gameObject.AddComponent<ParticleSystem>();
 				frost.audioSource = frost.gameObject.AddComponent<AudioSource>();
-			});
+			}, 1, 7);
 			Assert.Same(ice, a.terrain.fieldSides.sharedMaterials[1]);
 			Assert.False(a.terrain.groundCollider.enabled);
 			Assert.True(v.animIntro.GetCurrentAnimatorStateInfo(0).IsName("StartFrozen"));
@@ -73,7 +73,7 @@ namespace VariantsB
 			Assert.Equal(5f, Math.Abs(first), 0);
 			Assert.Equal(-first, second, 1);
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.NotSame(ice, a.terrain.fieldSides.sharedMaterials[1]);
 			Assert.True(v.animIntro.GetCurrentAnimatorStateInfo(0).IsName("Stopped"));
 			Assert.Equal(0f, Release(a, MyInputs.Left));

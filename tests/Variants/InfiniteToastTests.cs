@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class InfiniteToastTests : World
 	{
@@ -28,7 +28,7 @@ namespace VariantsB
 		[Fact]
 		public void ReleasingAnEmptySlotSpawnsToastUpToTheLimit()
 		{
-			var a = RigB.Start<MatchVariantInfiniteToast>(out var v, (arena, x) =>
+			var a = Rig.Start<MatchVariantInfiniteToast>(out var v, (arena, x) =>
 			{
 				// The scene's Map names its pool (the host's Arena leaves it unset).
 				arena.map.toastPool = arena.toastPool;
@@ -39,12 +39,12 @@ namespace VariantsB
 				x.toastGhost = ghost;
 				x.magicSparkle = Prefab("Magic Sparkle");
 				x.magicSparkle.AddComponent<ParticleLauncher>().items = new ParticleLauncherItem[0];
-				x.appearPuff = RigB.Part<ParticleSystem>(x, "Appear Puff");
-				x.disappearPuff = RigB.Part<ParticleSystem>(x, "Disappear Puff");
-				x.tv = RigB.Part<Animator>(x, "TV").gameObject.AddComponent<AnimatorHideable>();
+				x.appearPuff = Rig.Part<ParticleSystem>(x, "Appear Puff");
+				x.disappearPuff = Rig.Part<ParticleSystem>(x, "Disappear Puff");
+				x.tv = Rig.Part<Animator>(x, "TV").gameObject.AddComponent<AnimatorHideable>();
 				x.powerUpSource = x.tv.gameObject.AddComponent<AudioSource>();
 				Silent(x);
-			});
+			}, 1, 7);
 			var t = a.toasters[0];
 			t.rb2d.constraints = RigidbodyConstraints2D.FreezeAll;
 			Assert.Empty(Toast.Active);
@@ -63,7 +63,7 @@ namespace VariantsB
 			Assert.Equal(2, Toast.Active.Count);
 			Assert.Equal(new[] { right, Above(t.leftSlot) }, Toast.Active.Select(toast => toast.transform.position));
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.Empty(Object.FindObjectsOfType<ToastGhost>());
 			Assert.DoesNotContain(v, t.slotReleaseActions);
 			Release(a, MyInputs.Right);

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class PortalTests : World
 	{
@@ -19,19 +19,19 @@ namespace VariantsB
 			p.teleporter.facingDown = down;
 			p.teleporter.puffParticles = go.AddComponent<ParticleSystem>();
 			p.teleporter.portalBounce = go.AddComponent<PortalBounce>();
-			p.teleporter.portalBounce.portal = RigB.Mat();
+			p.teleporter.portalBounce.portal = Rig.Mat();
 			p.teleporter.portalBounce.curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
-			p.animator = RigB.Animator(go, "OUT");
+			p.animator = Rig.Animator(go, "OUT");
 			p.audioSource = go.AddComponent<AudioSource>();
 			p.blocker = Box(Go("Blocker", go.transform), 2f, 0.2f);
 			p.hint = Add<PortalHint>("Hint", set, x, y);
-			p.hint.animator = RigB.Animator(p.hint.gameObject, "Countdown");
+			p.hint.animator = Rig.Animator(p.hint.gameObject, "Countdown");
 			return Silent(p);
 		}
 
 		static PortalSet Set(MatchVariantPortal v, float floorX)
 		{
-			var set = RigB.Part<PortalSet>(v, "Set");
+			var set = Rig.Part<PortalSet>(v, "Set");
 			set.portals = new[] { Portal(set.transform, floorX, 0f, false), Portal(set.transform, -floorX, 7f, true) };
 			set.portals[0].teleporter.twin = set.portals[1].teleporter;
 			set.portals[1].teleporter.twin = set.portals[0].teleporter;
@@ -49,11 +49,11 @@ namespace VariantsB
 		[Fact]
 		public void SetsSwapOnTheirTimerAndABodyEnteringOneComesOutOfItsTwin()
 		{
-			var a = RigB.Start<MatchVariantPortal>(out var v, (_, x) =>
+			var a = Rig.Start<MatchVariantPortal>(out var v, (_, x) =>
 			{
 				x.portalSets = new[] { Set(x, -4f), Set(x, 4f) };
 				x.swapDuration = 3f;
-			});
+			}, 1, 7);
 			Assert.True(a.terrain.groundCollider.enabled);
 			Assert.True(a.Serve());
 			var first = v.portalSets.Single(s => s.gameObject.activeSelf && s.portals[0].hint.animator.GetCurrentAnimatorStateInfo(0).IsName("Countdown"));
@@ -79,7 +79,7 @@ namespace VariantsB
 			Assert.False(first.gameObject.activeSelf);
 			Assert.False(a.terrain.groundCollider.enabled);
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.All(v.portalSets.SelectMany(s => s.portals), p => Assert.False(p.Active || p.gameObject.activeSelf));
 		}
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class SlabTrappedTests : World
 	{
@@ -30,7 +30,7 @@ namespace VariantsB
 		[Fact]
 		public void RandomSlabsEjectOnceTheBallIsFired()
 		{
-			var a = RigB.Start<MatchVariantSlabTrapped>(out var v, (_, x) =>
+			var a = Rig.Start<MatchVariantSlabTrapped>(out var v, (_, x) =>
 			{
 				// The slabs rest at the height their clip gives them, under a raised parent.
 				var row = Go("Slabs", x.mainContainer.transform, 0f, 5.31f);
@@ -46,7 +46,7 @@ namespace VariantsB
 					return s;
 				}).ToList();
 				x.timeBeforeEject = new MinMax(1f, 1f);
-			});
+			}, 1, 7);
 			Assert.False(a.terrain.classicGroundSlab.gameObject.activeSelf);
 			Assert.True(Arena.RunUntil(() => a.ServeReady, 2f));
 			Assert.Empty(Ejects(v, 0.5f));
@@ -66,10 +66,10 @@ namespace VariantsB
 			Assert.True(toast.rb2D.velocity.y > 0f);
 			slab.doingEjection = false;
 
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 			a.handler.PlayVariant(v);
 			Assert.Empty(Ejects(v, 1.5f));
-			RigB.Stopped(a, v);
+			Rig.Stopped(a, v);
 		}
 	}
 }

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-namespace VariantsB
+namespace VariantTests
 {
 	public class VariantModifiersTests : World
 	{
@@ -25,7 +25,7 @@ namespace VariantsB
 			Engine.Run(0.1f);
 			Assert.Empty(Toast.Active);
 
-			RigB.Stopped(a, small);
+			Rig.Stopped(a, small);
 			Assert.Equal(1f, VariantModifiers.CurrentScale);
 			Assert.All(Toaster.Currents, t => Assert.Equal(Vector3.one, t.transform.localScale));
 

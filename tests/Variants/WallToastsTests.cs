@@ -2,16 +2,16 @@ using UnityEngine;
 using Xunit;
 using static Parts;
 
-namespace VariantsA
+namespace VariantTests
 {
 	public class WallToastsTests : World
 	{
 		static ButtonLightSwitch Light(MatchVariant v, string name)
 		{
-			var light = RigA.Part<ButtonLightSwitch>(v, name);
-			light.gameObject.AddComponent<MeshRenderer>().sharedMaterial = RigA.Mat();
-			light.bottomButton = RigA.Part<MeshRenderer>(v, name + " Bottom");
-			light.bottomButton.sharedMaterial = RigA.Mat();
+			var light = Rig.Part<ButtonLightSwitch>(v, name);
+			light.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Rig.Mat();
+			light.bottomButton = Rig.Part<MeshRenderer>(v, name + " Bottom");
+			light.bottomButton.sharedMaterial = Rig.Mat();
 			light.audioSource = light.gameObject.AddComponent<AudioSource>();
 			light.on = Color.green;
 			light.off = Color.black;
@@ -35,7 +35,7 @@ namespace VariantsA
 			BallLauncherWallToastsCenter launcher = null;
 			SwitchOnMechanism left = null, right = null;
 			var lights = new ButtonLightSwitch[2];
-			var a = RigA.Start<MatchVariantWallToastsCenter>(out var v, w =>
+			var a = Rig.Start<MatchVariantWallToastsCenter>(out var v, (_, w) =>
 			{
 				w.defaultLauncherTube = w.defaultLauncherButton = false;
 				w.anim = w.gameObject.AddComponent<Animation>();
@@ -49,7 +49,7 @@ namespace VariantsA
 				var buttons = new[] { Button(w, -7f), Button(w, 7f) };
 				for (int i = 0; i < 2; i++)
 				{
-					var s = RigA.Part<SwitchOnMechanism>(w, i == 0 ? "Left Switch" : "Right Switch");
+					var s = Rig.Part<SwitchOnMechanism>(w, i == 0 ? "Left Switch" : "Right Switch");
 					s.matchVariant = w;
 					s.left = i == 0;
 					s.right = i == 1;
@@ -61,7 +61,7 @@ namespace VariantsA
 					s.audioSources = new[] { s.gameObject.AddComponent<AudioSource>(), s.gameObject.AddComponent<AudioSource>() };
 					if (i == 0) left = s; else right = s;
 				}
-				launcher = RigA.Part<BallLauncherWallToastsCenter>(w, "Wall Launcher", 0f, 6f);
+				launcher = Rig.Part<BallLauncherWallToastsCenter>(w, "Wall Launcher", 0f, 6f);
 				launcher.matchVariant = w;
 				launcher.anim = launcher.gameObject.AddComponent<Animation>();
 				launcher.launchForce = 10f;
@@ -80,15 +80,15 @@ namespace VariantsA
 
 			// Before the serve a toast comes back at the centre whenever none is left.
 			Toast.HideAll();
-			RigA.Run(0.1f);
+			Rig.Run(0.1f);
 			Assert.Single(Toast.Active);
 			Assert.Equal(Vector3.zero, Toast.Active[0].transform.position);
 			Assert.Equal(6, v.spawnPuff.particleCount);
 
 			left.button.rb2d.position = new Vector2(-7f, 1.5f);
-			RigA.Run(0.1f);
+			Rig.Run(0.1f);
 			right.button.rb2d.position = new Vector2(7f, 1.5f);
-			RigA.Run(1.2f);
+			Rig.Run(1.2f);
 			Assert.True(v.left && !v.right);
 			Assert.True(left.anim.IsPlaying("StartLeftMechanism"));
 			Assert.False(right.anim.isPlaying);
@@ -100,11 +100,11 @@ namespace VariantsA
 			Assert.True(Arena.RunUntil(() => !a.ball.Hidden, 1f));
 			Assert.Equal(Vector2Ext.DegToVector2(-40f) * 10f, a.ball.rb2d.velocity);
 			Toast.HideAll();
-			RigA.Run(0.6f);
+			Rig.Run(0.6f);
 			Assert.Empty(Toast.Active);
 			Assert.True(launcher.anim.IsPlaying("StopVariantLeft"));
 
-			RigA.Stopped(a, v);
+			Rig.Stopped(a, v);
 			Assert.Null(v.mainContainer.transform.Find("Wall(Clone)"));
 			Assert.All(Toaster.Currents, t => Assert.Equal(new MinMax(2, 25), t.leftSlot.ejector.ejectForce));
 		}
@@ -113,25 +113,25 @@ namespace VariantsA
 		public void TheToastWallsFallOnceAToastOfTheirsIsKnockedOut()
 		{
 			FallWallManager wall = null;
-			var a = RigA.Start<MatchVariantWallToastsGoals>(out var v, w =>
+			var a = Rig.Start<MatchVariantWallToastsGoals>(out var v, (_, w) =>
 			{
-				wall = RigA.Part<FallWallManager>(w, "Fall Wall");
+				wall = Rig.Part<FallWallManager>(w, "Fall Wall");
 				wall.forceMultiplier = new MinMax(1f, 2f);
 				wall.toasts2D = new[] { Body(Go("Toast 2D", wall.transform, -8f, 1f), 0f), Body(Go("Toast 2D", wall.transform, 8f, 1f), 0f) };
-				wall.toasts3DL = new[] { RigA.Part<Rigidbody>(w, "Toast 3D L"), RigA.Part<Rigidbody>(w, "Toast 3D L") };
-				wall.toasts3DR = new[] { RigA.Part<Rigidbody>(w, "Toast 3D R"), RigA.Part<Rigidbody>(w, "Toast 3D R") };
+				wall.toasts3DL = new[] { Rig.Part<Rigidbody>(w, "Toast 3D L"), Rig.Part<Rigidbody>(w, "Toast 3D L") };
+				wall.toasts3DR = new[] { Rig.Part<Rigidbody>(w, "Toast 3D R"), Rig.Part<Rigidbody>(w, "Toast 3D R") };
 				foreach (var t in wall.toasts3DL) t.isKinematic = true;
 				foreach (var t in wall.toasts3DR) t.isKinematic = true;
 			});
-			RigA.Run(0.5f);
+			Rig.Run(0.5f);
 			Assert.True(wall.toasts3DL[1].isKinematic && wall.toasts3DR[1].isKinematic);
 
 			wall.toasts2D[1].velocity = new Vector2(-5f, 0f);
-			RigA.Run(0.2f);
+			Rig.Run(0.2f);
 			Assert.All(wall.toasts3DL, t => Assert.False(t.isKinematic));
 			Assert.All(wall.toasts3DR, t => Assert.False(t.isKinematic));
 
-			RigA.Stopped(a, v);
+			Rig.Stopped(a, v);
 		}
 	}
 }
