@@ -110,6 +110,7 @@ public class Arena
 		variant.probabilities.rarity = rarity;
 		variant.probabilities.probability = probability;
 		variant.mainContainer = Go("Container", go.transform);
+		variant.dome = AnimVisibleState.Off;
 		setup?.Invoke(variant);
 		go.SetActive(true);
 		variantList.Add(variant);

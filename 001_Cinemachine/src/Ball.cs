@@ -195,8 +195,8 @@ public class Ball : MonoBehaviour, IHideable, IHideableInstant, ITeleportable
         {
             for (int i = 0; i < Active.Count; i++)
             {
-                if (Active == null)
-                    Active.RemoveAt(i);
+                if (Active[i] == null)
+                    Active.RemoveAt(i--);
                 else
                     return Active[i];
             }

@@ -81,6 +81,7 @@ public class MatchVariant : MonoBehaviour
 		MatchVariantHandler.SetActiveDefaultLauncherTube(defaultLauncherTube);
 		MatchTerrain.SetClassicSlabActive(defaultGroundSlab);
 		MatchTerrain.SetDefaultCeilingVisible(defaultCeiling);
+		MatchTerrain.SetDomeVisible(dome);
 		DoorButton.SetAllVisible(defaultDoors, true);
 		Doors.SetAllVisible(defaultDoors);
 		
@@ -122,6 +123,7 @@ public class MatchVariant : MonoBehaviour
 		VariantModifiers.UnscaleEverything();
 		MatchTerrain.SetClassicSlabActive(true);
 		MatchTerrain.SetDefaultCeilingVisible(AnimVisibleState.On);
+		MatchTerrain.SetDomeVisible(AnimVisibleState.Off);
 		DoorButton.SetAllVisible(true, true);
 		Doors.SetAllVisible(true);
 		Doors.SetPositions(0.3f);

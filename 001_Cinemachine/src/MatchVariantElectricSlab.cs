@@ -64,6 +64,7 @@ public class MatchVariantElectricSlab : MatchVariant
     {
         Match.FireBall -= StartTween;
         StopAllCoroutines();
+        tween.StopTween();
         punish = false;
 
         base.StopVariant();

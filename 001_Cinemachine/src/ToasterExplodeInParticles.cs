@@ -59,11 +59,11 @@ public class ToasterExplodeInParticles : ExplodeInParticles
 
 	public void Hit()
 	{
+		int[] counts = new int[explosion.items.Length];
 		for (int i = 0; i < explosion.items.Length; i++)
 		{
-			// A hit halves the emit counts and a full explosion doubles them, so counts stay right
-			// only if each hit is paired with an explosion; odd counts lose one to integer
-			// division.
+			// A hit emits half the counts; they are put back once it is emitted.
+			counts[i] = explosion.items[i].numberToEmit;
 			explosion.items[i].numberToEmit /= 2;
 		}
 
@@ -71,15 +71,12 @@ public class ToasterExplodeInParticles : ExplodeInParticles
 
 		followTarget = toaster.modelParentObj;
 		Explode();
+		for (int i = 0; i < explosion.items.Length; i++)
+			explosion.items[i].numberToEmit = counts[i];
 		hit.SetActive(true);
 	}
 	public void ExplodeToaster()
 	{
-		for (int i = 0; i < explosion.items.Length; i++)
-		{
-			explosion.items[i].numberToEmit *= 2;
-		}
-
 		audioSource.PlayOneShotFromSet(breakClip);
 
 		followTarget = toaster.modelParentObj;

@@ -158,9 +158,9 @@ public class ToasterSlotButton : MonoBehaviour
 
         if (ejector != null)
 		{
-			// Smoke starts only when deep in the press with bread in the slot; the early return
-			// keeps the next block from switching it straight off in the same frame.
-			if (isPressed && rawProgress > 0.8f && currSmokeRate < smokeRate && ejector.hasObject)
+			// Smoke runs while deep in the press with bread in the slot; the early return
+			// keeps the next block from switching it off.
+			if (isPressed && rawProgress > 0.8f && ejector.hasObject)
 			{
 				currSmokeRate = smokeRate;
 

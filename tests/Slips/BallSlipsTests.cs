@@ -46,6 +46,18 @@ namespace Slips
 		}
 
 		[Fact]
+		public void GetActiveBallDropsADestroyedBallAndGivesTheNextOne()
+		{
+			var a = Arena.Build(1, false, false);
+			var gone = Arena.Ball<Ball>("Gone", a.root, 0f);
+			UnityEngine.Object.Destroy(gone.gameObject);
+			Engine.Step(1f / 60f);
+			Ball.Active.Insert(0, gone);
+			Assert.Same(a.ball, Ball.GetActiveBall(false));
+			Assert.DoesNotContain(gone, Ball.Active);
+		}
+
+		[Fact]
 		public void DuoLauncherShowInstantShowsTheSecondTip()
 		{
 			GameObject go = Off.Make("Duo", typeof(Animator));

@@ -102,6 +102,54 @@ namespace Slips
 		}
 
 		[Fact]
+		public void EveryDeathEmitsTheSetCountsAndAHitHalfOfThem()
+		{
+			var a = Arena.Build(1, false, false);
+			a.AddVariant<MatchVariant>("Classic");
+			Engine.Step(1f / 60f);
+			var life = a.toasters[0].toasterLife;
+			var particles = life.toasterExplode.explosion.items[0].particleSystem;
+			int Damage()
+			{
+				Engine.Run(0.6f);
+				particles.Clear();
+				life.TakeDamage();
+				return particles.particleCount;
+			}
+
+			for (int death = 0; death < 3; death++)
+			{
+				Assert.Equal(60, Damage());
+				Match.StartNewPoint();
+			}
+			life.fullLife = 2;
+			Match.StartNewPoint();
+			Assert.Equal(30, Damage());
+			Assert.Equal(60, Damage());
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void SlotSmokeStaysOnWhileHeldDeepWithBread()
+		{
+			var a = Arena.Build(1, false, false);
+			a.AddVariant<MatchVariant>("Classic");
+			Engine.Run(0.1f);
+			var slot = a.toasters[0].leftSlot;
+			Assert.True(slot.ejector.hasObject);
+			a.Player(0).StandInHold(MyInputs.Left);
+			Engine.Run(1f);
+			for (int frame = 0; frame < 4; frame++)
+			{
+				Engine.Step(1f / 60f);
+				Assert.Equal(slot.smokeRate, slot.smokeParticles.particles.emission.rateOverTime.constant);
+			}
+			a.Player(0).StandInRelease(MyInputs.Left);
+			Engine.Run(0.1f);
+			Assert.Equal(0f, slot.smokeParticles.particles.emission.rateOverTime.constant);
+		}
+
+		[Fact]
 		public void AirBumpSoundFollowsTheBumpCurve()
 		{
 			Engine.Run(10f, 1f); // the jump sound throttle is shared by every toaster, across tests too

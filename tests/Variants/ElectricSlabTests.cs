@@ -8,11 +8,9 @@ namespace VariantTests
 {
 	public class ElectricSlabTests : World
 	{
-		[Fact]
-		public void ARandomSlabFlashesThriceThenTheArcPinsAndBurnsWhatItHitsUntilStopped()
+		static Arena Start(out MatchVariantElectricSlab v, Material on)
 		{
-			var on = Rig.Mat();
-			var a = Rig.Start<MatchVariantElectricSlab>(out var v, (_, x) =>
+			return Rig.Start(out v, (_, x) =>
 			{
 				x.on = on;
 				x.off = Rig.Mat();
@@ -26,6 +24,13 @@ namespace VariantTests
 				x.arcDuration = 2f;
 				x.randomWaitTime = new MinMax(0.5f, 0.5f);
 			}, 1, 7);
+		}
+
+		[Fact]
+		public void ARandomSlabFlashesThriceThenTheArcPinsAndBurnsWhatItHitsUntilStopped()
+		{
+			var on = Rig.Mat();
+			var a = Start(out var v, on);
 			Assert.True(a.Serve());
 			a.ball.rb2d.gravityScale = 0f;
 			a.ball.rb2d.position = new Vector2(9f, 6f);
@@ -61,6 +66,23 @@ namespace VariantTests
 			toast.rb2D.velocity = new Vector2(3f, 0f);
 			Engine.Run(0.3f);
 			Assert.True(toast.rb2D.position.x - caught.x > 0.5f);
+		}
+
+		[Fact]
+		public void DrawnAgainTheRailWaitsForTheServe()
+		{
+			var a = Start(out var v, Rig.Mat());
+			Assert.True(Arena.RunUntil(() => a.ServeReady, 5f));
+			a.PressServe();
+			float x = v.prop.transform.position.x;
+			Assert.True(Arena.RunUntil(() => v.prop.transform.position.x != x, 2f));
+			Rig.Stopped(a, v);
+
+			a.handler.PlayVariant(v);
+			x = v.prop.transform.position.x;
+			Rig.Run(4f);
+			Assert.Equal(x, v.prop.transform.position.x);
+			Assert.False(v.electricArc.gameObject.activeSelf);
 		}
 	}
 }

@@ -39,5 +39,14 @@ namespace VariantTests
 			Assert.All(Toast.Active, toast => Assert.Equal(Vector3.one, toast.transform.localScale));
 			Assert.Empty(Engine.Errors);
 		}
+
+		[Fact]
+		public void AVariantSetToShowTheDomeShowsItUntilItStops()
+		{
+			var a = Rig.Start<MatchVariant>(out var v, (_, x) => x.dome = AnimVisibleState.On);
+			Assert.False(a.terrain.dome.Hidden);
+			Assert.True(a.terrain.dome.gameObject.activeSelf);
+			Rig.Stopped(a, v);
+		}
 	}
 }

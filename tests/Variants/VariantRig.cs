@@ -29,6 +29,7 @@ namespace VariantTests
 			Assert.Null(MatchVariant.Current);
 			Assert.False(v.mainContainer.activeSelf);
 			Assert.True(a.terrain.classicGroundSlab.gameObject.activeSelf && a.terrain.defaultCeiling.gameObject.activeSelf);
+			Assert.True(a.terrain.dome.Hidden);
 			Assert.True(a.terrain.groundCollider.enabled && a.terrain.ceilingCollider.enabled);
 			Assert.True(a.doors.gameObject.activeSelf && a.ball.gameObject.activeSelf);
 			Assert.True(a.launcher.gameObject.activeSelf && a.button.gameObject.activeSelf);
