@@ -95,6 +95,7 @@ public class Arena
 		if (intro)
 			a.BuildIntro();
 		a.BuildWinMenu();
+		Add<Resetables.ObjectResetManager>("Object Reset Manager", a.root);
 		Add<AfterLevelLoad>("After Level Load", a.root);
 		root.SetActive(true);
 		return a;

@@ -51,7 +51,7 @@ public static partial class Match
     OnLevelLoaded.Raise();
     // States are saved after the level loads so each new point's reset restores this starting
     // layout.
-    Reseter.SaveStates.Raise();
+    Reseter.SaveStates.Invoke();
     // With an intro to play, the serve is skipped here and the ball hidden until the intro
     // finishes.
     StartNewPoint(!CanPlayIntro);

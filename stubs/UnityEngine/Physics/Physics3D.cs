@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
+		public Vector3 velocity { get; set; }
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
 	}
