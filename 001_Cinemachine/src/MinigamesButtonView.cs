@@ -18,15 +18,6 @@ public class MinigamesButtonView : MonoBehaviour {
     public TextMeshProUGUI unkownText;
     public Image logo;
 
-    // An unlocked minigame loads its scene and is no longer new.
-    private void Start() {
-        button.onClick.AddListener(() => {
-            if (!infoFile.unlocked) return;
-            infoFile.isNew = false;
-            SceneST.LoadScene(infoFile.sceneName);
-        });
-    }
-
     //= Update =//
     private void Update() {
         // Refreshed every frame so changes to the info asset show immediately.

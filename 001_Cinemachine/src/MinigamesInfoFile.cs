@@ -14,5 +14,4 @@ public class MinigamesInfoFile : ScriptableObject {
     /// </summary>
     public Sprite logo;     //Logo when unlocked, if not, icon.
     public string title, playerDescript;    //Title and short description.
-    public string sceneName;
 }

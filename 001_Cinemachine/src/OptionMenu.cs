@@ -62,7 +62,7 @@ public class OptionMenu : MenuOneShot {
         });
 
         // - Video - //
-        fullscreen.isOn = PlayerPrefs.GetInt("C_Fullscreen", Screen.fullScreen ? 1 : 0) == 1;
+        fullscreen.isOn = Screen.fullScreen;
         fullscreen.onValueChanged.AddListener((bool a) => {
             Screen.fullScreen = fullscreen.isOn;
         });
@@ -78,7 +78,7 @@ public class OptionMenu : MenuOneShot {
         });
         // The dropdown index is used directly as the quality level, so its entries must follow the
         // project's quality list order.
-        quality.value = PlayerPrefs.GetInt("C_Quality", QualitySettings.GetQualityLevel());
+        quality.value = QualitySettings.GetQualityLevel();
         quality.onValueChanged.AddListener((int a) => {
             QualitySettings.SetQualityLevel(quality.value);
         });
@@ -149,7 +149,7 @@ public class OptionMenu : MenuOneShot {
     }
 
     private int FindBestResolutionFromScreen() {
-        ResolutionChoice cur = new ResolutionChoice(PlayerPrefs.GetInt("C_Res_Width", Screen.width), PlayerPrefs.GetInt("C_Res_Height", Screen.height));
+        ResolutionChoice cur = new ResolutionChoice(Screen.width, Screen.height);
         for(int j = 0; j < resolutionChoices.Count; j++) {
             if(cur.Equals(resolutionChoices[j])) {
                 return j;
@@ -183,10 +183,6 @@ public class OptionMenu : MenuOneShot {
 
     public void SaveOptions() {
         PlayerPrefs.SetInt("C_Language", (int)GlobalOptions.language);
-        PlayerPrefs.SetInt("C_Fullscreen", Screen.fullScreen ? 1 : 0);
-        PlayerPrefs.SetInt("C_Res_Width", Screen.width);
-        PlayerPrefs.SetInt("C_Res_Height", Screen.height);
-        PlayerPrefs.SetInt("C_Quality", QualitySettings.GetQualityLevel());
         PlayerPrefs.Save();
     }
 }

@@ -64,8 +64,7 @@ public class OptionMenuTests : World
 		typeof(GlobalOptions).TypeInitializer.Invoke(null, null);
 		mixer = Mixer();
 		menu = Open();
-		Assert.Equal((SupportedLanguages.French, 1, false), (GlobalOptions.language, menu.language.value, menu.fullscreen.isOn));
-		Assert.Equal(("1280x720", 0), (menu.resolutions.options[menu.resolutions.value].text, menu.quality.value));
+		Assert.Equal((SupportedLanguages.French, 1), (GlobalOptions.language, menu.language.value));
 		Assert.Equal((0.9f, 0.2f), (menu.musicVolumeSlider.value, menu.crowdVolumeSlider.value), new Near());
 		mixer.GetFloat("C_Crowd_Vol", out db);
 		Assert.Equal(OptionMenu.RangeToDecibel(0.2f), db, 4);
