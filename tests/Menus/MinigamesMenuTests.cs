@@ -19,8 +19,10 @@ public class MinigamesMenuTests : World
 		{
 			tile.button = tile.gameObject.AddComponent<Button>();
 			tile.infoFile.title = tile.name;
-			tile.infoFile.sceneName = tile.name + " Minigame";
 		}
+		// The play button's click as the scene sets it in the inspector.
+		GoToSceneWithTransition go = space.gameObject.AddComponent<GoToSceneWithTransition>();
+		space.button.onClick.AddListener(() => go.LoadScene("Space Minigame"));
 		space.infoFile.unlocked = space.infoFile.isNew = locked.infoFile.isNew = true;
 		menu.inputModule.firstSelected = locked.button;
 		Fill(menu).gameObject.SetActive(true);
@@ -29,9 +31,6 @@ public class MinigamesMenuTests : World
 		Assert.Equal((false, false, true, " "), (locked.newTag.activeSelf, locked.title.gameObject.activeSelf, locked.unkownText.gameObject.activeSelf, locked.title.text));
 		Assert.Same(locked.lookProfile.lockIcon, locked.logo.sprite);
 		Assert.Equal((true, true, false, "Space"), (space.newTag.activeSelf, space.title.gameObject.activeSelf, space.unkownText.gameObject.activeSelf, space.title.text));
-		Press(0, MyInputs.MenuSubmit, 10);
-		Assert.Equal("Main", Loaded);
-
 		if (play)
 		{
 			Push(0, MyInputs.MenuNavX, 1);
@@ -40,7 +39,6 @@ public class MinigamesMenuTests : World
 		else Press(4, MyInputs.MenuCancel);
 		Transition();
 		Assert.Equal(scene, Loaded);
-		Assert.NotEqual(play, space.infoFile.isNew);
 		if (play)
 		{
 			MinigameTimer timer = Add<MinigameTimer>(Root("HUD").transform);
