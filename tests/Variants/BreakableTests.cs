@@ -100,6 +100,18 @@ namespace VariantTests
 			Assert.Equal(-1, look());
 			Assert.False(slab.col2D.enabled);
 			Assert.True(v.breakingSlabs[0].woodSlabs[0].activeSelf);
+			// Over several breaks every damaged look shows.
+			var seen = new System.Collections.Generic.SortedSet<int>();
+			for (int n = 0; n < 8; n++)
+			{
+				slab.gameObject.SetActive(false);
+				slab.gameObject.SetActive(true);
+				Hit(a, slab);
+				seen.Add(look());
+				Hit(a, slab);
+				seen.Add(look());
+			}
+			Assert.Equal(new[] { 1, 2, 3, 4 }, seen);
 
 			Rig.Stopped(a, v);
 			Assert.All(Toaster.Currents, t => Assert.True(t.toasterFallFailSafe.enabled && !t.smashBubble.gameObject.activeSelf));

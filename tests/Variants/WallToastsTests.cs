@@ -127,9 +127,13 @@ namespace VariantTests
 			Assert.True(wall.toasts3DL[1].isKinematic && wall.toasts3DR[1].isKinematic);
 
 			wall.toasts2D[1].velocity = new Vector2(-5f, 0f);
+			wall.toasts2D[0].velocity = new Vector2(5f, 0f);
 			Rig.Run(0.2f);
 			Assert.All(wall.toasts3DL, t => Assert.False(t.isKinematic));
 			Assert.All(wall.toasts3DR, t => Assert.False(t.isKinematic));
+			// Both 2D toasts moved in the same frame, yet each 3D toast gets one impulse of 5 x [1, 2].
+			Assert.All(wall.toasts3DL, t => Assert.InRange(Mathf.Abs(t.velocity.x), 5f, 10f));
+			Assert.All(wall.toasts3DR, t => Assert.InRange(Mathf.Abs(t.velocity.x), 5f, 10f));
 
 			Rig.Stopped(a, v);
 		}

@@ -8,8 +8,13 @@ namespace UnityEngine
 	{
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
+		public Vector3 velocity { get; private set; }
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { }
+		// Only an impulse (unit mass) changes the held velocity; nothing moves the body.
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		{
+			if (mode == ForceMode.Impulse) velocity += force;
+		}
 	}
 
 	public class Collider : Component
