@@ -1,5 +1,5 @@
 // Stand-in for Rewired's Player (Rewired and the input devices are not available here). Devices are
-// not read: the host or a test presses, holds, releases or moves a player's actions (by id or by name)
+// not read: the host or a test presses, holds, releases or moves a player's actions (by id)
 // with the StandIn* methods, and the game reads them back. An action only reads as pressed or moved
 // while one of the player's connected controllers has an enabled map binding it. A press made between
 // frames (or during a frame) is down in the next frame and up in the frame after.
@@ -84,22 +84,12 @@ namespace Rewired
 			s.upFrame = Time.frameCount + 2;
 		}
 
-		public void StandInPress(string actionName)
-		{
-			StandInPress(ReInput.ActionId(actionName));
-		}
-
 		/// <summary>Stand-in only: the action's button goes down in the next frame and stays down.</summary>
 		public void StandInHold(int actionId)
 		{
 			ActionState s = State(actionId);
 			s.downFrame = Time.frameCount + 1;
 			s.upFrame = int.MaxValue;
-		}
-
-		public void StandInHold(string actionName)
-		{
-			StandInHold(ReInput.ActionId(actionName));
 		}
 
 		/// <summary>Stand-in only: a held button comes up in the next frame.</summary>
@@ -109,20 +99,10 @@ namespace Rewired
 			if (s.upFrame == int.MaxValue) s.upFrame = Mathf.Max(Time.frameCount + 1, s.downFrame + 1);
 		}
 
-		public void StandInRelease(string actionName)
-		{
-			StandInRelease(ReInput.ActionId(actionName));
-		}
-
 		/// <summary>Stand-in only: the action's axis (a stick) stays at value until set again.</summary>
 		public void StandInSetAxis(int actionId, float value)
 		{
 			State(actionId).axis = value;
-		}
-
-		public void StandInSetAxis(string actionName, float value)
-		{
-			StandInSetAxis(ReInput.ActionId(actionName), value);
 		}
 
 		ActionState State(int actionId)

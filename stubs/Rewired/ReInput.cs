@@ -1,7 +1,7 @@
 // Stand-in for Rewired's ReInput (Rewired and the input devices are not available here). On first use
 // it builds the players, their controllers and maps from the game's own input settings,
 // Resources/Rewired.json (actions, map categories, players, default maps); one gamepad is connected
-// for each gamepad player. The host or a test unplugs and plugs gamepads with StandInUnplug/StandInPlug.
+// for each gamepad player. The host or a test unplugs gamepads with StandInUnplug.
 // Everything is rebuilt after StandIn.Engine.Reset.
 using System;
 using System.Collections.Generic;
@@ -53,14 +53,6 @@ namespace Rewired
 			{
 				ControllerDisconnectedEvent(new ControllerStatusChangedEventArgs(controllerId, ControllerType.Joystick));
 			}
-		}
-
-		/// <summary>Stand-in only: the gamepad with this id is plugged back in, to the player it had.</summary>
-		public static void StandInPlug(int controllerId)
-		{
-			Joystick joystick = FindJoystick(controllerId);
-			Player owner = joystickOwners[joystick];
-			if (!owner.controllers.joysticks.Contains(joystick)) owner.controllers.joysticks.Add(joystick);
 		}
 
 		static Joystick FindJoystick(int controllerId)

@@ -8,7 +8,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
 	public abstract class PropertyAttribute : Attribute
 	{
-		public int order { get; set; }
 	}
 
 	public sealed class SerializeField : Attribute { }
@@ -27,7 +26,6 @@ namespace UnityEngine
 	{
 		public readonly float height;
 		public SpaceAttribute() { height = 8f; }
-		public SpaceAttribute(float height) { this.height = height; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
@@ -76,8 +74,6 @@ namespace UnityEngine
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-			: this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }
 
@@ -86,7 +82,5 @@ namespace UnityEngine.Serialization
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
 	public sealed class FormerlySerializedAsAttribute : Attribute
 	{
-		public readonly string oldName;
-		public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
 	}
 }

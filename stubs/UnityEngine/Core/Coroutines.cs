@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's coroutines and yield instructions (Unity is not available here): Coroutine,
-// WaitForSeconds (scaled time), WaitForSecondsRealtime, WaitForEndOfFrame; yield null (or any other value) waits
+// WaitForSeconds (scaled time), WaitForSecondsRealtime; yield null (or any other value) waits
 // one frame, a nested IEnumerator runs to its end, a Coroutine is waited for.
 using System;
 using System.Collections;
@@ -39,8 +39,6 @@ namespace UnityEngine
 		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	internal static class Coroutines
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
@@ -79,10 +77,9 @@ namespace UnityEngine
 			}
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
-			if (c.wait is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame || Time.frameCount <= c.waitFrame) return false;
+			if (Time.frameCount <= c.waitFrame) return false;
 			switch (c.wait)
 			{
 				case WaitForSeconds _: return Time.now + 1e-6 >= c.resumeAt;
@@ -92,14 +89,14 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Resumes the coroutines whose wait is over: after Update, or at the end of the frame.</summary>
-		internal static void Run(bool endOfFrame)
+		/// <summary>Resumes the coroutines whose wait is over, after Update.</summary>
+		internal static void Run()
 		{
 			foreach (Coroutine c in running.ToArray())
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-				if (Ready(c, endOfFrame)) Advance(c);
+				if (Ready(c)) Advance(c);
 			}
 			running.RemoveAll(c => c.done);
 		}

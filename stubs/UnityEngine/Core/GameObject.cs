@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.GameObject (Unity is not available here): components, active state with
-// OnEnable/OnDisable propagation, layer, tag, GetComponent* (interfaces allowed), SendMessage/BroadcastMessage.
+// OnEnable/OnDisable propagation, layer, tag, GetComponent* (interfaces allowed), SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -186,27 +186,12 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
 		/// <summary>Calls the method of that name (public or not, 0 or 1 parameter) on every MonoBehaviour here.</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			if (!Broadcast(methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		bool Broadcast(string methodName, object value)
-		{
-			bool any = Deliver(methodName, value);
-			foreach (Transform child in tr.children.ToArray())
-				any |= child.go.Broadcast(methodName, value);
-			return any;
 		}
 
 		bool Deliver(string methodName, object value)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Object (Unity is not available here): name, instance id, Unity's "destroyed is null"
-// comparisons, Instantiate (deep copy, see Cloner.cs), deferred Destroy, DontDestroyOnLoad, FindObject(s)OfType.
+// comparisons, Instantiate (deep copy, see Cloner.cs), deferred Destroy, DontDestroyOnLoad, FindObjectsOfType.
 using System;
 using System.Collections.Generic;
 using StandIn;
@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		internal virtual string GetName() => objectName;
 		internal virtual void SetName(string value) => objectName = value;
-
-		public int GetInstanceID() => instanceId;
 
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override int GetHashCode() => instanceId;
@@ -93,12 +91,6 @@ namespace UnityEngine
 				return;
 			}
 			go.SetScene(SceneManager.DontDestroyHandle);
-		}
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			T[] all = FindObjectsOfType<T>();
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		/// <summary>Live objects on active GameObjects (components, or GameObjects themselves).</summary>

@@ -13,10 +13,8 @@ namespace UnityEngine
 		byte[] data = new byte[0];
 
 		public TextAsset() { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 
 		public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');
-		public byte[] bytes => data;
 
 		internal static TextAsset FromFile(string file) => new TextAsset { data = File.ReadAllBytes(file) };
 	}

@@ -48,11 +48,10 @@ namespace StandIn
 				RunStarts();
 				foreach (Component c in Components.ToArray())
 					if (c.live && c.started) Messages.Call(c, c.Msg.Update);
-				Coroutines.Run(false);
+				Coroutines.Run();
 				Raise(Updated, Time.deltaTime);
 				foreach (Component c in Components.ToArray())
 					if (c.live && c.started) Messages.Call(c, c.Msg.LateUpdate);
-				Coroutines.Run(true);
 				FlushDestroy(false);
 				Components.RemoveAll(c => c.destroyed);
 				GameObjects.RemoveAll(g => g.destroyed);

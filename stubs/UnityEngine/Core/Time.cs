@@ -11,9 +11,7 @@ namespace UnityEngine
 		/// <summary>Scaled time; during FixedUpdate, the fixed time, as in Unity.</summary>
 		public static float time => (float)(inFixed ? fixedNow : now);
 		public static float deltaTime => inFixed ? fixedDeltaTime : frameDelta;
-		public static float unscaledTime => (float)unscaledNow;
 		public static float unscaledDeltaTime => unscaledFrameDelta;
-		public static float fixedTime => (float)fixedNow;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup => (float)unscaledNow;

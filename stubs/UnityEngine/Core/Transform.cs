@@ -54,22 +54,10 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => parentTr == null ? localScl : Vector3.Scale(parentTr.lossyScale, localScl);
 
-		public Vector3 right
-		{
-			get => rotation * Vector3.right;
-			set => rotation = Quaternion.FromToRotation(Vector3.right, value);
-		}
-
 		public Vector3 up
 		{
 			get => rotation * Vector3.up;
 			set => rotation = Quaternion.FromToRotation(Vector3.up, value);
-		}
-
-		public Vector3 forward
-		{
-			get => rotation * Vector3.forward;
-			set => rotation = Quaternion.LookRotation(value);
 		}
 
 		public Transform parent
@@ -111,16 +99,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
-		public Transform root
-		{
-			get
-			{
-				Transform t = this;
-				while (t.parentTr != null) t = t.parentTr;
-				return t;
-			}
-		}
-
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t.parentTr)
@@ -143,19 +121,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex() => parentTr == null ? 0 : parentTr.children.IndexOf(this);
-
-		public void SetSiblingIndex(int index)
-		{
-			if (parentTr == null) return;
-			List<Transform> list = parentTr.children;
-			list.Remove(this);
-			list.Insert(System.Math.Clamp(index, 0, list.Count), this);
-		}
-
-		public void SetAsFirstSibling() => SetSiblingIndex(0);
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = localPos + localRot * Vector3.Scale(localScl, p);
@@ -166,15 +131,6 @@ namespace UnityEngine
 		{
 			Vector3 v = parentTr == null ? p : parentTr.InverseTransformPoint(p);
 			return Divide(Quaternion.Inverse(localRot) * (v - localPos), localScl);
-		}
-
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-
-		public Vector3 TransformVector(Vector3 v)
-		{
-			Vector3 r = localRot * Vector3.Scale(localScl, v);
-			return parentTr == null ? r : parentTr.TransformVector(r);
 		}
 
 		/// <summary>Rotates by angle degrees around axis, given in local space.</summary>
@@ -189,9 +145,6 @@ namespace UnityEngine
 
 		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
-
-		/// <summary>Moves along the transform's own axes.</summary>
-		public void Translate(Vector3 translation) => position += TransformDirection(translation);
 
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 

@@ -24,8 +24,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length => _keys.Length;
-
 		public float Evaluate(float time)
 		{
 			int n = _keys.Length;

@@ -11,13 +11,10 @@ namespace UnityEngine
 		public Rigidbody2D otherRigidbody { get; internal set; }
 		public Vector2 relativeVelocity { get; internal set; }
 		public ContactPoint2D[] contacts { get; internal set; } = new ContactPoint2D[0];
-		public int contactCount { get { return contacts.Length; } }
 
 		// The other body's object if it has one, else the other collider's.
 		public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }
-
-		public ContactPoint2D GetContact(int index) { return contacts[index]; }
 	}
 
 	public struct ContactPoint2D
@@ -28,7 +25,6 @@ namespace UnityEngine
 		public float separation { get; internal set; }
 		public Collider2D collider { get; internal set; }
 		public Collider2D otherCollider { get; internal set; }
-		public Rigidbody2D rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public struct ContactFilter2D
@@ -36,14 +32,6 @@ namespace UnityEngine
 		public bool useTriggers;
 		public bool useLayerMask;
 		public LayerMask layerMask;
-
-		public ContactFilter2D NoFilter()
-		{
-			useTriggers = true;
-			useLayerMask = false;
-			layerMask = -1;
-			return this;
-		}
 
 		public void SetLayerMask(LayerMask layerMask)
 		{
@@ -75,7 +63,5 @@ namespace UnityEngine
 				return body != null ? body.transform : collider.transform;
 			}
 		}
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 }

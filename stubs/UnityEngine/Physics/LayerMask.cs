@@ -27,22 +27,5 @@ namespace UnityEngine
 		{
 			return System.Array.IndexOf(names, layerName);
 		}
-
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < 32 ? names[layer] ?? "" : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int result = 0;
-			foreach (var name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer >= 0)
-					result |= 1 << layer;
-			}
-			return result;
-		}
 	}
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 		public static bool queriesHitTriggers { get; set; } = true;
@@ -42,11 +41,6 @@ namespace UnityEngine
 				collisionMasks[layer1] |= 1 << layer2;
 				collisionMasks[layer2] |= 1 << layer1;
 			}
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return (collisionMasks[layer1] & (1 << layer2)) == 0;
 		}
 
 		// Direction is normalized; a ray starting inside a collider hits it at distance 0.

@@ -13,11 +13,8 @@ namespace UnityEngine
 		// Only set while a camera renders, which never happens here.
 		public static Camera current => null;
 
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
 		public float depth { get; set; }
-		public Color backgroundColor { get; set; }
 		public RenderTexture targetTexture { get; set; }
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -32,21 +29,12 @@ namespace UnityEngine
 			float halfH = orthographicSize, halfW = orthographicSize * Screen.width / Screen.height;
 			return new Vector3(0.5f + d.x / (2 * halfW), 0.5f + d.y / (2 * halfH), d.z);
 		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			float halfH = orthographicSize, halfW = orthographicSize * Screen.width / Screen.height;
-			Vector3 c = transform.position;
-			return new Vector3(c.x + (position.x / Screen.width - 0.5f) * 2 * halfW,
-				c.y + (position.y / Screen.height - 0.5f) * 2 * halfH, c.z + position.z);
-		}
 	}
 
 	public class Light : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
 		public float intensity { get; set; } = 1f;
-		public float range { get; set; } = 10f;
 	}
 
 	public static class RenderSettings

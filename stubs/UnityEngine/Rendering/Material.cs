@@ -42,24 +42,14 @@ namespace UnityEngine
 
 		public Shader shader { get; set; }
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
-		public bool HasProperty(string name) => props.ContainsKey(Shader.PropertyToID(name));
-		public bool HasProperty(int id) => props.ContainsKey(id);
 		public void SetFloat(string name, float value) => props[Shader.PropertyToID(name)] = value;
-		public void SetFloat(int id, float value) => props[id] = value;
 		public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
 		public float GetFloat(int id) => props.TryGetValue(id, out object v) && v is float f ? f : 0f;
-		public void SetInt(string name, int value) => SetFloat(name, value);
-		public int GetInt(string name) => (int)GetFloat(name);
 		public void SetColor(string name, Color value) => props[Shader.PropertyToID(name)] = value;
-		public void SetColor(int id, Color value) => props[id] = value;
 		public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
 		public Color GetColor(int id) => props.TryGetValue(id, out object v) && v is Color c ? c : default(Color);
-		public void SetVector(string name, Vector4 value) => props[Shader.PropertyToID(name)] = value;
-		public Vector4 GetVector(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) && v is Vector4 c ? c : default(Vector4);
 		public void SetTexture(string name, Texture value) => props[Shader.PropertyToID(name)] = value;
-		public void SetTexture(int id, Texture value) => props[id] = value;
 		public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
 		public Texture GetTexture(int id) => props.TryGetValue(id, out object v) ? v as Texture : null;
 	}
@@ -68,15 +58,10 @@ namespace UnityEngine
 	{
 		internal Dictionary<int, object> props = new Dictionary<int, object>();
 
-		public bool isEmpty => props.Count == 0;
-		public void Clear() => props.Clear();
 		public void SetFloat(string name, float value) => props[Shader.PropertyToID(name)] = value;
-		public void SetFloat(int id, float value) => props[id] = value;
 		public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
 		public float GetFloat(int id) => props.TryGetValue(id, out object v) && v is float f ? f : 0f;
 		public void SetColor(string name, Color value) => props[Shader.PropertyToID(name)] = value;
-		public Color GetColor(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) && v is Color c ? c : default(Color);
 		public void SetTexture(string name, Texture value) => props[Shader.PropertyToID(name)] = value;
-		public Texture GetTexture(string name) => props.TryGetValue(Shader.PropertyToID(name), out object v) ? v as Texture : null;
 	}
 }

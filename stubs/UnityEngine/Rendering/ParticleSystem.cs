@@ -10,21 +10,17 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool playing, paused;
+		bool playing;
 		MinMaxCurve startSize = 1f, rateOverTime = 10f, rateOverDistance = 0f, velocityX = 0f, speedModifier = 1f;
 		MinMaxGradient startColor = Color.white, colorOverLifetimeColor = new Gradient();
-		bool emissionEnabled = true, colorOverLifetimeEnabled;
 
-		public bool isPlaying => playing && !paused;
-		public bool isEmitting => isPlaying;
-		public bool isPaused => paused;
+		public bool isPlaying => playing;
 		public int particleCount { get; private set; }
 
 		public void Play() => Play(true);
-		public void Play(bool withChildren) => Each(withChildren, p => { p.playing = true; p.paused = false; });
+		public void Play(bool withChildren) => Each(withChildren, p => p.playing = true);
 		public void Stop() => Stop(true);
-		public void Stop(bool withChildren) => Each(withChildren, p => { p.playing = false; p.paused = false; });
-		public void Pause(bool withChildren = true) => Each(withChildren, p => p.paused = p.playing);
+		public void Stop(bool withChildren) => Each(withChildren, p => p.playing = false);
 		public void Clear(bool withChildren = true) => Each(withChildren, p => p.particleCount = 0);
 		public void Emit(int count) => particleCount += count;
 
@@ -54,7 +50,6 @@ namespace UnityEngine
 		{
 			readonly ParticleSystem ps;
 			internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-			public bool enabled { get => ps.emissionEnabled; set => ps.emissionEnabled = value; }
 			public MinMaxCurve rateOverTime { get => ps.rateOverTime; set => ps.rateOverTime = value; }
 			public MinMaxCurve rateOverDistance { get => ps.rateOverDistance; set => ps.rateOverDistance = value; }
 			public float rateOverDistanceMultiplier { get => ps.rateOverDistance.Multiplier; set => ps.rateOverDistance.Multiplier = value; }
@@ -64,7 +59,6 @@ namespace UnityEngine
 		{
 			readonly ParticleSystem ps;
 			internal ColorOverLifetimeModule(ParticleSystem ps) { this.ps = ps; }
-			public bool enabled { get => ps.colorOverLifetimeEnabled; set => ps.colorOverLifetimeEnabled = value; }
 			public MinMaxGradient color { get => ps.colorOverLifetimeColor; set => ps.colorOverLifetimeColor = value; }
 		}
 
@@ -73,7 +67,6 @@ namespace UnityEngine
 			readonly ParticleSystem ps;
 			internal VelocityOverLifetimeModule(ParticleSystem ps) { this.ps = ps; }
 			public MinMaxCurve x { get => ps.velocityX; set => ps.velocityX = value; }
-			public MinMaxCurve speedModifier { get => ps.speedModifier; set => ps.speedModifier = value; }
 			public float speedModifierMultiplier { get => ps.speedModifier.Multiplier; set => ps.speedModifier.Multiplier = value; }
 		}
 
@@ -82,11 +75,9 @@ namespace UnityEngine
 		{
 			public ParticleSystemCurveMode mode;
 			public float constantMin, constantMax, curveMultiplier;
-			public AnimationCurve curve;
 
 			public MinMaxCurve(float constant) : this() { mode = ParticleSystemCurveMode.Constant; constantMax = constant; curveMultiplier = 1f; }
 			public MinMaxCurve(float min, float max) : this() { mode = ParticleSystemCurveMode.TwoConstants; constantMin = min; constantMax = max; curveMultiplier = 1f; }
-			public MinMaxCurve(float multiplier, AnimationCurve curve) : this() { mode = ParticleSystemCurveMode.Curve; curveMultiplier = multiplier; this.curve = curve; }
 
 			public float constant { get => constantMax; set => constantMax = value; }
 
@@ -105,14 +96,11 @@ namespace UnityEngine
 		public struct MinMaxGradient
 		{
 			public ParticleSystemGradientMode mode;
-			public Color colorMin, colorMax;
+			public Color colorMax;
 			public Gradient gradient;
 
 			public MinMaxGradient(Color color) : this() { mode = ParticleSystemGradientMode.Color; colorMax = color; }
-			public MinMaxGradient(Color min, Color max) : this() { mode = ParticleSystemGradientMode.TwoColors; colorMin = min; colorMax = max; }
 			public MinMaxGradient(Gradient gradient) : this() { mode = ParticleSystemGradientMode.Gradient; this.gradient = gradient; }
-
-			public Color color { get => colorMax; set => colorMax = value; }
 
 			public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
 			public static implicit operator MinMaxGradient(Gradient gradient) => new MinMaxGradient(gradient);

@@ -10,8 +10,6 @@ namespace UnityEngine
 		Material[] shared = new Material[0];
 		readonly Dictionary<int, MaterialPropertyBlock> blocks = new Dictionary<int, MaterialPropertyBlock>();
 
-		public bool enabled { get; set; } = true;
-
 		// A unit-sized box at the object, scaled like it (there is no mesh).
 		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
@@ -89,8 +87,6 @@ namespace UnityEngine
 	{
 		Vector3[] positions = new Vector3[0];
 
-		public int positionCount => positions.Length;
 		public void SetPositions(Vector3[] positions) => this.positions = (Vector3[])positions.Clone();
-		public Vector3 GetPosition(int index) => positions[index];
 	}
 }

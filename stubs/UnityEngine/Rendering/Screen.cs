@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static bool fullScreen { get; set; } = true;
 		public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-		public static Resolution[] resolutions => new[] { currentResolution };
 
 		public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
 		{

@@ -95,17 +95,12 @@ namespace UnityEngine.UI
 
 		public class SliderEvent : UnityEvent<float> { }
 
-		float min, max = 1f, current;
-		bool whole;
+		float current;
 
 		public Direction direction { get; set; }
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
-		public float minValue { get { return min; } set { min = value; Set(current); } }
-		public float maxValue { get { return max; } set { max = value; Set(current); } }
-		public bool wholeNumbers { get { return whole; } set { whole = value; Set(current); } }
-
-		// Clamped to [minValue, maxValue], rounded when wholeNumbers; onValueChanged on change.
+		// Clamped to [0, 1]; onValueChanged on change.
 		public virtual float value
 		{
 			get { return current; }
@@ -114,15 +109,13 @@ namespace UnityEngine.UI
 
 		public float normalizedValue
 		{
-			get { return Mathf.Approximately(min, max) ? 0f : Mathf.InverseLerp(min, max, current); }
-			set { Set(Mathf.Lerp(min, max, value)); }
+			get { return current; }
+			set { Set(value); }
 		}
 
 		void Set(float input)
 		{
-			float v = Mathf.Clamp(input, min, max);
-			if (whole)
-				v = Mathf.Round(v);
+			float v = Mathf.Clamp01(input);
 			if (v == current)
 				return;
 			current = v;

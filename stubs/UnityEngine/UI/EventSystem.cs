@@ -27,7 +27,6 @@ namespace UnityEngine.EventSystems
 		bool selecting;
 
 		public GameObject currentSelectedGameObject { get { return selected; } }
-		public bool alreadySelecting { get { return selecting; } }
 
 		protected override void OnEnable() { enabledSystems.Remove(this); enabledSystems.Add(this); }
 		protected override void OnDisable() { enabledSystems.Remove(this); }

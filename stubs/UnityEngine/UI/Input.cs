@@ -10,9 +10,6 @@ namespace UnityEngine
 		struct KeyFrames { public int down, up; }
 
 		static readonly Dictionary<KeyCode, KeyFrames> keys = new Dictionary<KeyCode, KeyFrames>();
-		static Vector3 mouse;
-		static Vector2 scroll;
-		static int scrollFrame = -1;
 		static string[] joysticks = new string[0];
 
 		static Input()
@@ -20,8 +17,6 @@ namespace UnityEngine
 			StandIn.Engine.Resetting += () =>
 			{
 				keys.Clear();
-				mouse = Vector3.zero;
-				scrollFrame = -1;
 				joysticks = new string[0];
 			};
 		}
@@ -51,8 +46,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
-		public static Vector3 mousePosition { get { return mouse; } }
-		public static Vector2 mouseScrollDelta { get { return scrollFrame == Time.frameCount ? scroll : Vector2.zero; } }
+		// Nothing here moves the pointer or the wheel.
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		public static Vector2 mouseScrollDelta { get { return Vector2.zero; } }
 
 		public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 
@@ -61,33 +57,6 @@ namespace UnityEngine
 		public static void StandInPress(KeyCode key)
 		{
 			keys[key] = new KeyFrames { down = NextFrame, up = NextFrame + 1 };
-		}
-
-		// Stand-in only: the key goes down in the next frame and stays down.
-		public static void StandInHold(KeyCode key)
-		{
-			keys[key] = new KeyFrames { down = NextFrame, up = int.MaxValue };
-		}
-
-		// Stand-in only: a held key comes up in the next frame.
-		public static void StandInRelease(KeyCode key)
-		{
-			KeyFrames k;
-			if (keys.TryGetValue(key, out k) && k.up == int.MaxValue)
-			{
-				k.up = Mathf.Max(NextFrame, k.down + 1);
-				keys[key] = k;
-			}
-		}
-
-		// Stand-in only: the mouse pointer's screen position, from now on.
-		public static void StandInMouse(Vector3 position) { mouse = position; }
-
-		// Stand-in only: a wheel movement, seen as mouseScrollDelta in the next frame.
-		public static void StandInScroll(Vector2 delta)
-		{
-			scroll = delta;
-			scrollFrame = NextFrame;
 		}
 
 		// Stand-in only: the connected joysticks' names ("" for an unplugged slot).

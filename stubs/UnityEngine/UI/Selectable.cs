@@ -71,14 +71,6 @@ namespace UnityEngine.UI
 			return true;
 		}
 
-		public virtual void Select()
-		{
-			EventSystem es = EventSystem.current;
-			if (es == null || es.alreadySelecting)
-				return;
-			es.SetSelectedGameObject(gameObject);
-		}
-
 		public virtual void OnSelect(BaseEventData eventData) { }
 		public virtual void OnDeselect(BaseEventData eventData) { }
 

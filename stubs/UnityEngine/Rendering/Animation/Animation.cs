@@ -32,7 +32,6 @@ namespace UnityEngine
 		public float length { get; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
-		public float normalizedTime { get => length > 0f ? time / length : 0f; set => time = value * length; }
 	}
 
 	public sealed class Animation : Behaviour
@@ -44,8 +43,6 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; set; }
 		public bool isPlaying => playing != null;
-
-		public AnimationState this[string name] => State(name);
 
 		public void AddClip(AnimationClip clip, string newName)
 		{

@@ -45,8 +45,6 @@ namespace UnityEngine
 
 		static Animator() { StandIn.Engine.Updated += Tick; }
 
-		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-		readonly Dictionary<int, int> ints = new Dictionary<int, int>();
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, float> lengths = new Dictionary<int, float>();
 		readonly List<KeyValuePair<StateMachineBehaviour, int>> behaviours = new List<KeyValuePair<StateMachineBehaviour, int>>();
@@ -98,25 +96,12 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(string name) => Enter(StringToHash(name));
-		public void SetTrigger(int id) => Enter(id);
 		public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 		public void SetBool(int id, bool value) => bools[id] = value;
-		public bool GetBool(string name) => GetBool(StringToHash(name));
-		public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
-		public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-		public void SetFloat(int id, float value) => floats[id] = value;
-		public float GetFloat(string name) => GetFloat(StringToHash(name));
-		public float GetFloat(int id) => floats.TryGetValue(id, out float v) ? v : 0f;
-		public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-		public void SetInteger(int id, int value) => ints[id] = value;
-		public int GetInteger(string name) => GetInteger(StringToHash(name));
-		public int GetInteger(int id) => ints.TryGetValue(id, out int v) ? v : 0;
 
 		// Back to the empty state with no parameters set; no behaviour is told.
 		public void Rebind()
 		{
-			floats.Clear();
-			ints.Clear();
 			bools.Clear();
 			state = 0;
 			stateTime = 0f;

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public float time { get; set; }
 		public bool isPlaying => playing && !paused;
 

@@ -15,7 +15,6 @@ namespace UnityEngine.Playables
 		public double duration { get; set; }
 
 		public void Play() => state = PlayState.Playing;
-		public void Pause() => state = PlayState.Paused;
 
 		public void Stop()
 		{

@@ -23,7 +23,7 @@ namespace UnityEngine.Video
 
 		static VideoPlayer() { StandIn.Engine.Updated += Tick; }
 
-		bool playing, paused;
+		bool playing;
 
 		public event EventHandler loopPointReached;
 
@@ -31,20 +31,16 @@ namespace UnityEngine.Video
 		public bool isLooping { get; set; }
 		public double time { get; set; }
 		public double length => clip != null ? clip.length : 0d;
-		public bool isPlaying => playing && !paused;
-		public bool isPaused => paused;
+		public bool isPlaying => playing;
 
 		public void Play()
 		{
 			playing = true;
-			paused = false;
 		}
-
-		public void Pause() => paused = playing;
 
 		public void Stop()
 		{
-			playing = paused = false;
+			playing = false;
 			time = 0d;
 		}
 
@@ -56,7 +52,7 @@ namespace UnityEngine.Video
 			else
 			{
 				time = length;
-				playing = paused = false;
+				playing = false;
 			}
 			loopPointReached?.Invoke(this);
 		}
