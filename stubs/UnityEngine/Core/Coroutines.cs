@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's coroutines and yield instructions (Unity is not available here): Coroutine,
-// WaitForSeconds (scaled time), WaitForSecondsRealtime; yield null (or any other value) waits
+// WaitForSeconds (scaled time); yield null (or any other value) waits
 // one frame, a nested IEnumerator runs to its end, a Coroutine is waited for.
 using System;
 using System.Collections;
@@ -31,12 +31,6 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
 	}
 
 	internal static class Coroutines
@@ -72,7 +66,6 @@ namespace UnityEngine
 				c.wait = y;
 				c.waitFrame = Time.frameCount;
 				if (y is WaitForSeconds w) c.resumeAt = Time.now + w.seconds;
-				else if (y is WaitForSecondsRealtime r) c.resumeAt = Time.unscaledNow + r.seconds;
 				return;
 			}
 		}
@@ -83,7 +76,6 @@ namespace UnityEngine
 			switch (c.wait)
 			{
 				case WaitForSeconds _: return Time.now + 1e-6 >= c.resumeAt;
-				case WaitForSecondsRealtime _: return Time.unscaledNow + 1e-6 >= c.resumeAt;
 				case Coroutine other: return other.done;
 				default: return true;
 			}

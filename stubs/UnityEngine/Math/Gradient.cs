@@ -1,11 +1,9 @@
 // Stand-in for UnityEngine's math types (Unity not available here): Gradient with colour and alpha keys,
-// GradientColorKey, GradientAlphaKey and GradientMode.
+// GradientColorKey and GradientAlphaKey.
 using System;
 
 namespace UnityEngine
 {
-	public enum GradientMode { Blend, Fixed }
-
 	public struct GradientColorKey
 	{
 		public Color color;
@@ -26,8 +24,6 @@ namespace UnityEngine
 		GradientColorKey[] _colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
 		GradientAlphaKey[] _alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-		public GradientMode mode = GradientMode.Blend;
-
 		public GradientColorKey[] colorKeys
 		{
 			get => (GradientColorKey[])_colorKeys.Clone();
@@ -44,26 +40,6 @@ namespace UnityEngine
 		{
 			this.colorKeys = colorKeys;
 			this.alphaKeys = alphaKeys;
-		}
-
-		public Color Evaluate(float time)
-		{
-			Color c = Sample(_colorKeys, time, k => k.time, k => k.color, Color.LerpUnclamped, Color.white);
-			c.a = Sample(_alphaKeys, time, k => k.time, k => k.alpha, Mathf.LerpUnclamped, 1f);
-			return c;
-		}
-
-		// Blend: linear between the surrounding keys. Fixed: the value of the first key at or after time.
-		T Sample<K, T>(K[] keys, float time, Func<K, float> at, Func<K, T> val, Func<T, T, float, T> lerp, T none)
-		{
-			if (keys.Length == 0) return none;
-			int i = 0;
-			while (i < keys.Length && at(keys[i]) < time) i++;
-			if (i == 0) return val(keys[0]);
-			if (i == keys.Length) return val(keys[i - 1]);
-			if (mode == GradientMode.Fixed) return val(keys[i]);
-			float t0 = at(keys[i - 1]), t1 = at(keys[i]);
-			return lerp(val(keys[i - 1]), val(keys[i]), t1 > t0 ? (time - t0) / (t1 - t0) : 1f);
 		}
 	}
 }
