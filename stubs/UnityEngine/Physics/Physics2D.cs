@@ -8,7 +8,6 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
-		public static bool queriesHitTriggers { get; set; } = true;
 
 		// Row per layer: bit n set when the layer collides with layer n. Everything collides by default.
 		static readonly int[] collisionMasks = NewMasks();
@@ -23,7 +22,6 @@ namespace UnityEngine
 		internal static void ResetSettings()
 		{
 			gravity = new Vector2(0f, -9.81f);
-			queriesHitTriggers = true;
 			for (int i = 0; i < 32; i++) collisionMasks[i] = -1;
 		}
 
@@ -73,7 +71,7 @@ namespace UnityEngine
 
 		static bool Passes(Collider2D c, int layerMask)
 		{
-			return (queriesHitTriggers || !c.isTrigger) && (layerMask & (1 << c.gameObject.layer)) != 0;
+			return (layerMask & (1 << c.gameObject.layer)) != 0;
 		}
 	}
 }

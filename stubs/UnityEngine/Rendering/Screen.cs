@@ -20,20 +20,17 @@ namespace UnityEngine
 			width = 1920;
 			height = 1080;
 			fullScreen = true;
-			fullScreenMode = FullScreenMode.FullScreenWindow;
 		}
 
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; set; } = true;
-		public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
 		public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
 
 		public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreenMode = fullscreenMode;
 			fullScreen = fullscreenMode != FullScreenMode.Windowed;
 		}
 	}

@@ -33,8 +33,8 @@ namespace UnityEngine.UI
 			}
 		}
 
-		// Setting it invokes onValueChanged when it changes; in an active group that does not allow
-		// switching off, the last toggle on stays on, and turning one on turns the others off.
+		// Setting it invokes onValueChanged when it changes; in an active group the last toggle on
+		// stays on, and turning one on turns the others off.
 		public bool isOn
 		{
 			get { return on; }
@@ -44,7 +44,7 @@ namespace UnityEngine.UI
 					return;
 				on = value;
 				if (toggleGroup != null && toggleGroup.isActiveAndEnabled && isActiveAndEnabled
-					&& (on || (!toggleGroup.AnyTogglesOn() && !toggleGroup.allowSwitchOff)))
+					&& (on || !toggleGroup.AnyTogglesOn()))
 				{
 					on = true;
 					toggleGroup.NotifyToggleOn(this);
@@ -56,8 +56,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff { get; set; }
-
 		// The active and enabled toggles of this group.
 		List<Toggle> Toggles()
 		{
@@ -127,12 +125,11 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content { get; set; }
 		public RectTransform viewport { get; set; }
-		public float scrollSensitivity { get; set; } = 1f;
 
 		// Held as set (0: left/bottom, 1: right/top); starts at the top.
 		public Vector2 normalizedPosition { get; set; } = new Vector2(0f, 1f);
 
-		// Wheel up moves toward the top, by scrollDelta.y * scrollSensitivity content units, clamped.
+		// Wheel up moves toward the top, by scrollDelta.y content units, clamped.
 		public virtual void OnScroll(PointerEventData data)
 		{
 			if (content == null)
@@ -142,7 +139,7 @@ namespace UnityEngine.UI
 			if (hidden <= 0f)
 				return;
 			Vector2 p = normalizedPosition;
-			p.y = Mathf.Clamp01(p.y + data.scrollDelta.y * scrollSensitivity / hidden);
+			p.y = Mathf.Clamp01(p.y + data.scrollDelta.y / hidden);
 			normalizedPosition = p;
 		}
 	}

@@ -63,23 +63,16 @@ namespace UnityEngine
 		public static void StandInJoysticks(params string[] names) { joysticks = (string[])names.Clone(); }
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
-
 	public enum CursorMode { Auto, ForceSoftware }
 
 	public static class Cursor
 	{
 		static Cursor()
 		{
-			StandIn.Engine.Resetting += () =>
-			{
-				visible = true;
-				lockState = CursorLockMode.None;
-			};
+			StandIn.Engine.Resetting += () => visible = true;
 		}
 
 		public static bool visible { get; set; } = true;
-		public static CursorLockMode lockState { get; set; }
 		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
 	}
 

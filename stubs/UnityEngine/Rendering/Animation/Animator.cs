@@ -1,16 +1,14 @@
-// Stand-in for UnityEngine's Animator, AnimatorStateInfo, AnimatorUpdateMode and
+// Stand-in for UnityEngine's Animator, AnimatorStateInfo and
 // StateMachineBehaviour (Unity not available here): nothing is animated. Parameters and one current
 // state are held. A state entered by Play or SetTrigger (the trigger's name is the state's name) is
 // current until the next is entered or its length passes (1 s unless set with SetStateLength);
 // then the animator is in the empty state (hash 0, never exits). StateMachineBehaviours added with
-// AddBehaviour get OnStateEnter/OnStateExit. Time advances with the stand-in's loop.
+// AddBehaviour get OnStateExit. Time advances with the stand-in's loop.
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
-
 	public struct AnimatorStateInfo
 	{
 		internal AnimatorStateInfo(int hash, float time, float length)
@@ -35,7 +33,6 @@ namespace UnityEngine
 
 	public abstract class StateMachineBehaviour : ScriptableObject
 	{
-		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
@@ -50,9 +47,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<StateMachineBehaviour, int>> behaviours = new List<KeyValuePair<StateMachineBehaviour, int>>();
 		int state;
 		float stateTime;
-
-		public float speed { get; set; } = 1f;
-		public AnimatorUpdateMode updateMode { get; set; }
 
 		// FNV-1a of the name; "" and null give 0, the empty state.
 		public static int StringToHash(string name)
@@ -111,7 +105,7 @@ namespace UnityEngine
 		{
 			if (state == 0)
 				return;
-			stateTime += deltaTime * speed;
+			stateTime += deltaTime;
 			if (stateTime >= Length(state))
 				Enter(0);
 		}
@@ -126,21 +120,16 @@ namespace UnityEngine
 			state = hash;
 			stateTime = 0f;
 			if (old.shortNameHash != 0)
-				Notify(old, true);
-			if (hash != 0)
-				Notify(Info(), false);
+				Notify(old);
 		}
 
-		void Notify(AnimatorStateInfo info, bool exit)
+		void Notify(AnimatorStateInfo info)
 		{
 			foreach (KeyValuePair<StateMachineBehaviour, int> b in behaviours.ToArray())
 			{
 				if (b.Value != 0 && b.Value != info.shortNameHash)
 					continue;
-				if (exit)
-					b.Key.OnStateExit(this, info, 0);
-				else
-					b.Key.OnStateEnter(this, info, 0);
+				b.Key.OnStateExit(this, info, 0);
 			}
 		}
 
@@ -148,7 +137,7 @@ namespace UnityEngine
 		{
 			foreach (Animator a in FindObjectsOfType<Animator>())
 				if (a.isActiveAndEnabled)
-					a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+					a.Update(Time.deltaTime);
 		}
 	}
 }

@@ -28,7 +28,6 @@ namespace UnityEngine.Video
 		public event EventHandler loopPointReached;
 
 		public VideoClip clip { get; set; }
-		public bool isLooping { get; set; }
 		public double time { get; set; }
 		public double length => clip != null ? clip.length : 0d;
 		public bool isPlaying => playing;
@@ -47,13 +46,8 @@ namespace UnityEngine.Video
 		// Stand-in only: the video reaches its end now.
 		public void ReachEnd()
 		{
-			if (isLooping)
-				time = 0d;
-			else
-			{
-				time = length;
-				playing = false;
-			}
+			time = length;
+			playing = false;
 			loopPointReached?.Invoke(this);
 		}
 
