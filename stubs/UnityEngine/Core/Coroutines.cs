@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's coroutines and yield instructions (Unity is not available here): Coroutine,
-// WaitForSeconds (scaled time), WaitForSecondsRealtime, WaitForEndOfFrame; yield null (or any other value) waits
+// WaitForSeconds (scaled time); yield null (or any other value) waits
 // one frame, a nested IEnumerator runs to its end, a Coroutine is waited for.
 using System;
 using System.Collections;
@@ -32,14 +32,6 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSecondsRealtime(float time) { seconds = time; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	internal static class Coroutines
 	{
@@ -74,32 +66,29 @@ namespace UnityEngine
 				c.wait = y;
 				c.waitFrame = Time.frameCount;
 				if (y is WaitForSeconds w) c.resumeAt = Time.now + w.seconds;
-				else if (y is WaitForSecondsRealtime r) c.resumeAt = Time.unscaledNow + r.seconds;
 				return;
 			}
 		}
 
-		static bool Ready(Coroutine c, bool endOfFrame)
+		static bool Ready(Coroutine c)
 		{
-			if (c.wait is WaitForEndOfFrame) return endOfFrame;
-			if (endOfFrame || Time.frameCount <= c.waitFrame) return false;
+			if (Time.frameCount <= c.waitFrame) return false;
 			switch (c.wait)
 			{
 				case WaitForSeconds _: return Time.now + 1e-6 >= c.resumeAt;
-				case WaitForSecondsRealtime _: return Time.unscaledNow + 1e-6 >= c.resumeAt;
 				case Coroutine other: return other.done;
 				default: return true;
 			}
 		}
 
-		/// <summary>Resumes the coroutines whose wait is over: after Update, or at the end of the frame.</summary>
-		internal static void Run(bool endOfFrame)
+		/// <summary>Resumes the coroutines whose wait is over, after Update.</summary>
+		internal static void Run()
 		{
 			foreach (Coroutine c in running.ToArray())
 			{
 				if (c.done) continue;
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-				if (Ready(c, endOfFrame)) Advance(c);
+				if (Ready(c)) Advance(c);
 			}
 			running.RemoveAll(c => c.done);
 		}

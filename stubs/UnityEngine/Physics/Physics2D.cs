@@ -6,10 +6,8 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = -1;
 
 		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
-		public static bool queriesHitTriggers { get; set; } = true;
 
 		// Row per layer: bit n set when the layer collides with layer n. Everything collides by default.
 		static readonly int[] collisionMasks = NewMasks();
@@ -24,7 +22,6 @@ namespace UnityEngine
 		internal static void ResetSettings()
 		{
 			gravity = new Vector2(0f, -9.81f);
-			queriesHitTriggers = true;
 			for (int i = 0; i < 32; i++) collisionMasks[i] = -1;
 		}
 
@@ -42,11 +39,6 @@ namespace UnityEngine
 				collisionMasks[layer1] |= 1 << layer2;
 				collisionMasks[layer2] |= 1 << layer1;
 			}
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return (collisionMasks[layer1] & (1 << layer2)) == 0;
 		}
 
 		// Direction is normalized; a ray starting inside a collider hits it at distance 0.
@@ -79,7 +71,7 @@ namespace UnityEngine
 
 		static bool Passes(Collider2D c, int layerMask)
 		{
-			return (queriesHitTriggers || !c.isTrigger) && (layerMask & (1 << c.gameObject.layer)) != 0;
+			return (layerMask & (1 << c.gameObject.layer)) != 0;
 		}
 	}
 }

@@ -23,41 +23,31 @@ namespace UnityEngine.Video
 
 		static VideoPlayer() { StandIn.Engine.Updated += Tick; }
 
-		bool playing, paused;
+		bool playing;
 
 		public event EventHandler loopPointReached;
 
 		public VideoClip clip { get; set; }
-		public bool isLooping { get; set; }
 		public double time { get; set; }
 		public double length => clip != null ? clip.length : 0d;
-		public bool isPlaying => playing && !paused;
-		public bool isPaused => paused;
+		public bool isPlaying => playing;
 
 		public void Play()
 		{
 			playing = true;
-			paused = false;
 		}
-
-		public void Pause() => paused = playing;
 
 		public void Stop()
 		{
-			playing = paused = false;
+			playing = false;
 			time = 0d;
 		}
 
 		// Stand-in only: the video reaches its end now.
 		public void ReachEnd()
 		{
-			if (isLooping)
-				time = 0d;
-			else
-			{
-				time = length;
-				playing = paused = false;
-			}
+			time = length;
+			playing = false;
 			loopPointReached?.Invoke(this);
 		}
 
