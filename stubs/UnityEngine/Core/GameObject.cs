@@ -313,7 +313,11 @@ namespace UnityEngine
 		static void CallOnDestroy(GameObject go)
 		{
 			foreach (Component c in go.components.ToArray())
+			{
+				// What another's OnDisable turned back on goes off before its OnDestroy, as in Unity.
+				Disable(c);
 				if (c.awoken && !c.destroyed) Messages.Call(c, c.Msg.OnDestroy);
+			}
 			foreach (Transform child in go.transform.children.ToArray()) CallOnDestroy(child.go);
 		}
 
