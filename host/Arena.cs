@@ -176,6 +176,7 @@ public class Arena
 		Body(go, 0f);
 		go.AddComponent<MeshRenderer>();
 		go.AddComponent<Toast>().toastColor = go.AddComponent<ToastColor>();
+		go.AddComponent<ToastMagnetized>();
 		return go;
 	}
 

@@ -1,8 +1,8 @@
 using System.Reflection;
 using UnityEngine;
 
-// Small helpers the builders share: objects placed under a parent, and empty clip sets for the
-// sound fields (the game asks for a sound, nothing plays).
+// Small helpers the builders share: objects placed under a parent, empty clip sets for the
+// sound fields (the game asks for a sound, nothing plays), and the input icons' look table.
 public static class Parts
 {
 	public const int Toaster = 9, Goal = 10, Toast = 11, Ball = 12, Ejector = 14;
@@ -45,6 +45,17 @@ public static class Parts
 			if (f.FieldType == typeof(AudioClipSet) && f.GetValue(o) == null)
 				f.SetValue(o, ScriptableObject.CreateInstance<AudioClipSet>());
 		return o;
+	}
+
+	// One look table for every input icon under root, with the gamepad template.
+	public static void Icons(GameObject root)
+	{
+		RewiredIconLookTable table = ScriptableObject.CreateInstance<RewiredIconLookTable>();
+		table.keyboardIconMap = ScriptableObject.CreateInstance<KeyboardIconMap>();
+		ControllerIconMap pad = ScriptableObject.CreateInstance<ControllerIconMap>();
+		pad.GUID = "83b427e4-086f-47f3-bb06-be266abd1ca5";
+		table.controllerIconMaps.Add(pad);
+		foreach (InputIconView view in root.GetComponentsInChildren<InputIconView>(true)) view.lookTable = table;
 	}
 
 	/// <summary>Sets a serialized field the inspector shows but code cannot reach.</summary>

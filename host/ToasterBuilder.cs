@@ -1,10 +1,13 @@
 using UnityEngine;
+using UnityEngine.UI;
 using static Parts;
 
-// Builds what a toaster prefab holds: the body, two slots (button, ejector, bottom), ground check,
-// overlap detector, explosion, sounds, and the bump, flip, life and input parts, with the fields
-// the inspector sets. Physics here has no collision response, so the body has no gravity and stays
-// on the ground (FreezePositionY, FreezeRotation): clear rb2d.constraints to let jumps and flips move it.
+// Builds what a toaster prefab holds: the body, two slots (button, ejector, bottom, burner, magnet),
+// a ground check that crushes toasts and a check on each side for flips, overlap detector, explosion,
+// sounds, jump trail, the pick-up with its floating hint, and the bump, flip, life and input parts,
+// with the fields the inspector sets. Physics here has no collision response, so the body has no
+// gravity and stays on the ground (FreezePositionY, FreezeRotation): clear rb2d.constraints to let
+// jumps and flips move it.
 public static class ToasterBuilder
 {
 	/// <summary>A joined player's config, with a skin of its own.</summary>
@@ -78,6 +81,7 @@ public static class ToasterBuilder
 		groundCheck.numberOfRays = 3;
 		groundCheck.raysLength = 0.2f;
 		groundCheck.objColl = collider;
+		groundCheck.gameObject.AddComponent<StepOnToast>().toaster = go.transform;
 		toaster.groundChecks = new[] { groundCheck };
 
 		toaster.leftSlot = Slot("Left Slot", Side.Left, -0.3f, toaster, slotSfx);
@@ -87,10 +91,13 @@ public static class ToasterBuilder
 		bump.superJumpParticles = go.AddComponent<ParticleSystem>();
 		bump.yoshiBumps.squashStretch = squash;
 		toaster.toasterBump = bump;
+		var trail = go.AddComponent<ToasterJumpTrail>();
+		trail.toasterBump = bump;
+		trail.trails = new[] { Add<TrailRenderer>("Jump Trail", go.transform) };
 
 		var flip = go.AddComponent<ToasterFlip>();
 		flip.toaster = toaster;
-		flip.groundChecks = toaster.groundChecks;
+		flip.groundChecks = new[] { groundCheck, SideCheck("Left Check", -0.62f, -90f, collider), SideCheck("Right Check", 0.62f, 90f, collider) };
 		toaster.toasterFlip = flip;
 
 		var failSafe = go.AddComponent<ToasterFallFailSafe>();
@@ -105,6 +112,14 @@ public static class ToasterBuilder
 		var life = go.AddComponent<ToasterLife>();
 		life.toasterExplode = Explosion(toaster);
 		toaster.toasterLife = life;
+
+		var hint = Add<FloatingInputHint>("Hint", go.transform);
+		hint.canvasTransform = hint.transform;
+		hint.iconView = Add<InputIconView>("Icon", hint.transform);
+		hint.iconView.image = Add<Image>("Background", hint.transform);
+		hint.iconView.text = Add<Text>("Glyph", hint.transform);
+		Icons(hint.gameObject);
+		go.AddComponent<ToasterPickUpToast>().hint = hint;
 
 		toaster.inputs = go.AddComponent<ToasterInputs>();
 		go.SetActive(true);
@@ -134,7 +149,20 @@ public static class ToasterBuilder
 		bottomPosition.transformToMove = bottom.transform;
 		bottomPosition.SetRange(-0.3f, -0.4f);
 		slot.bottomPositioning = bottomPosition;
+		Add<ToastBurner>("Burner", slot.transform).button = slot;
+		Add<ToastMagnet>("Magnet", slot.transform, 0f, 0.4f).slot = slot;
 		return slot;
+	}
+
+	// A check on one side, looking down when the toaster lies on that side.
+	static GroundCheck SideCheck(string name, float x, float angle, Collider2D collider)
+	{
+		var side = Add<GroundCheck>(name, collider.transform, x, 0.5f, Parts.Toaster);
+		side.transform.localRotation = Quaternion.Euler(0f, 0f, angle);
+		side.bottomLineSize = 0.8f;
+		side.raysLength = 0.2f;
+		side.objColl = collider;
+		return side;
 	}
 
 	static ToasterExplodeInParticles Explosion(Toaster toaster)

@@ -114,17 +114,6 @@ public static class MenuScenes
 		return box;
 	}
 
-	// One look table for every input icon under root, with the gamepad template.
-	public static void Icons(GameObject root)
-	{
-		RewiredIconLookTable table = ScriptableObject.CreateInstance<RewiredIconLookTable>();
-		table.keyboardIconMap = ScriptableObject.CreateInstance<KeyboardIconMap>();
-		ControllerIconMap pad = ScriptableObject.CreateInstance<ControllerIconMap>();
-		pad.GUID = "83b427e4-086f-47f3-bb06-be266abd1ca5";
-		table.controllerIconMaps.Add(pad);
-		foreach (InputIconView view in root.GetComponentsInChildren<InputIconView>(true)) view.lookTable = table;
-	}
-
 	public static ToasterSkinList Skins(int count)
 	{
 		GameObject models = Root("Skin models");
@@ -189,7 +178,7 @@ public static class MenuScenes
 			slot.view.doubleChoiceKeyboard.transform.SetParent(Child(slot.transform, "Join prompt 2").transform, false);
 		}
 		Fill(menu);
-		Icons(menu.gameObject);
+		Parts.Icons(menu.gameObject);
 		return menu;
 	}
 

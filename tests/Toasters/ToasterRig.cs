@@ -1,10 +1,7 @@
 using UnityEngine;
-using UnityEngine.UI;
 using static Parts;
 
-// The arena (host's Arena and ToasterBuilder) with the toaster parts those leave out: each slot's
-// burner and magnet, the crush check on the ground check, a side ground check for flips, the
-// pick-up with its floating hint, and the toasts' magnet follower.
+// The arena (host's Arena and ToasterBuilder) with a classic variant only.
 // Also a bot (ToasterRandomIA, ToasterSecurityIA) with two slots.
 static class ToasterRig
 {
@@ -13,38 +10,8 @@ static class ToasterRig
 		Random.InitState(7);
 		var a = global::Arena.Build(players, false, false);
 		a.AddVariant<MatchVariant>("Classic");
-		foreach (var t in a.toasters)
-			Extras(t);
-		a.toastPool.toastPrefab.AddComponent<ToastMagnetized>();
-		foreach (var toast in global::Toast.Awaken)
-			toast.gameObject.AddComponent<ToastMagnetized>();
 		StandIn.Engine.Step(0.02f);
 		return a;
-	}
-
-	static void Extras(Toaster t)
-	{
-		foreach (var slot in t.Slots)
-		{
-			Add<ToastBurner>("Burner", slot.transform).button = slot;
-			Add<ToastMagnet>("Magnet", slot.transform, 0f, 0.4f).slot = slot;
-		}
-		t.groundChecks[0].gameObject.AddComponent<StepOnToast>().toaster = t.transform;
-		// A check on the right side, looking down when the toaster lies on that side.
-		var side = Add<GroundCheck>("Side Check", t.transform, 0.62f, 0.5f, Parts.Toaster);
-		side.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
-		side.bottomLineSize = 0.8f;
-		side.raysLength = 0.2f;
-		side.objColl = t.colliders[0];
-		t.toasterFlip.groundChecks = new[] { t.groundChecks[0], side };
-
-		var hint = Add<FloatingInputHint>("Hint", t.transform);
-		hint.canvasTransform = hint.transform;
-		hint.iconView = Add<InputIconView>("Icon", hint.transform);
-		hint.iconView.image = Add<Image>("Background", hint.transform);
-		hint.iconView.text = Add<Text>("Glyph", hint.transform);
-		MenuScenes.Icons(hint.gameObject);
-		t.gameObject.AddComponent<ToasterPickUpToast>().hint = hint;
 	}
 
 	/// <summary>A toast from the pool, loose at that place.</summary>
