@@ -58,6 +58,7 @@ public class Arena
 		};
 		a.toastPool = Add<ToastPool>("Toast Pool", a.root);
 		a.toastPool.toastPrefab = ToastPrefab();
+		a.map.toastPool = a.toastPool;
 		Add<ParticleSystem>("Bread Crumbs", a.root).gameObject.AddComponent<BreadCrumbs>();
 		Add<AudioSource>("SFX Toast", a.root).gameObject.AddComponent<SFXToast>();
 

@@ -28,10 +28,8 @@ namespace VariantTests
 		[Fact]
 		public void ReleasingAnEmptySlotSpawnsToastUpToTheLimit()
 		{
-			var a = Rig.Start<MatchVariantInfiniteToast>(out var v, (arena, x) =>
+			var a = Rig.Start<MatchVariantInfiniteToast>(out var v, (_, x) =>
 			{
-				// The scene's Map names its pool (the host's Arena leaves it unset).
-				arena.map.toastPool = arena.toastPool;
 				x.modifiers.toasts = false;
 				x.maxToastLimit = 2;
 				var ghost = Prefab("Toast Ghost");
