@@ -82,7 +82,7 @@ public class Arena
 		if (defaultVariants)
 		{
 			a.AddVariant<MatchVariant>("Classic");
-			a.AddVariant<MatchVariantDuoBalls>("Duo Balls");
+			a.AddVariant<MatchVariantDuoBalls>("Duo Balls", setup: DuoBalls);
 			a.AddVariant<MatchVariantBreakableShutter>("Breakable Shutter", Rarity.Rare);
 		}
 
@@ -131,10 +131,10 @@ public class Arena
 		press.rb2d.position = press.slider.connectedAnchor + Vector2.up * press.slider.limits.min;
 	}
 
-	/// <summary>Where physics would carry the ball: into the goal (the contact is sent at the next fixed step).</summary>
+	/// <summary>Where physics would carry the ball (the first in play): into the goal (the contact is sent at the next fixed step).</summary>
 	public void PutBallIn(Goal goal, Ball b = null)
 	{
-		(b ?? ball).rb2d.position = goal.transform.position;
+		(b ?? global::Ball.GetActiveBall(false)).rb2d.position = goal.transform.position;
 	}
 
 	/// <summary>Waits for the serve button, presses it and waits for the ball to be launched.</summary>
@@ -143,7 +143,7 @@ public class Arena
 		if (!RunUntil(() => ServeReady, maxSeconds))
 			return false;
 		PressServe();
-		return RunUntil(() => !ball.Hidden, maxSeconds);
+		return RunUntil(() => !global::Ball.GetActiveBall(false).Hidden, maxSeconds);
 	}
 
 	/// <summary>Steps frames of 1/60 s until done() holds, at most maxSeconds; tells whether it held.</summary>
@@ -235,6 +235,21 @@ public class Arena
 		launcher.sfx = Silent(go.AddComponent<BallLauncherSFX>());
 		launcher.sfx.source = go.AddComponent<AudioSource>();
 		return launcher;
+	}
+
+	/// <summary>Duo Balls' parts: a launcher with a second anchor, and two balls that puff the other away on a goal.</summary>
+	public static void DuoBalls(MatchVariantDuoBalls d)
+	{
+		d.defaultBall = d.defaultLauncherTube = false;
+		var launcher = Launcher<BallLauncherDuo>("Duo Launcher", d.mainContainer.transform);
+		launcher.ballAnchor2 = Go("Ball Anchor 2", launcher.rotatingPart, 1f, 1f).transform;
+		launcher.squashStretch2 = launcher.gameObject.AddComponent<SquashAndStretch>();
+		launcher.smokeParticles2 = launcher.rotatingPart.gameObject.AddComponent<ParticleSystem>();
+		launcher.repulsorTip2 = Go("Repulsor Tip 2", launcher.transform);
+		var first = Ball<Ball>("Ball 1", d.mainContainer.transform, 1f).gameObject.AddComponent<BallDuoPuffHide>();
+		var second = Ball<Ball>("Ball 2", d.mainContainer.transform, 1f).gameObject.AddComponent<BallDuoPuffHide>();
+		first.otherBall = second;
+		second.otherBall = first;
 	}
 
 	/// <summary>A serve button whose press slides down to its stop.</summary>

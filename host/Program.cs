@@ -33,7 +33,8 @@ public static class Program
 			StandIn.Engine.Run(0.2f);
 			Debug.Log($"Player {player + 1} ({side}) lands on the serve button");
 			arena.PressServe();
-			Arena.RunUntil(() => !arena.ball.Hidden, 2f);
+			Arena.RunUntil(() => !Ball.GetActiveBall(false).Hidden, 2f);
+			Debug.Log($"Balls in play: {Ball.Shown.Count}");
 
 			var goal = Random.value < 0.6f ? arena.leftGoal : arena.rightGoal;
 			arena.PutBallIn(goal);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Xunit;
-using static Parts;
 
 namespace VariantTests
 {
@@ -9,22 +8,10 @@ namespace VariantTests
 		[Fact]
 		public void TwoBallsLeaveInOppositeDirectionsAndAGoalByOnePuffsTheOtherAway()
 		{
-			Ball first = null, second = null;
-			BallLauncherDuo launcher = null;
-			var a = Rig.Start<MatchVariantDuoBalls>(out var v, (_, d) =>
-			{
-				d.defaultBall = d.defaultLauncherTube = false;
-				launcher = Arena.Launcher<BallLauncherDuo>("Duo Launcher", d.mainContainer.transform);
-				launcher.ballAnchor2 = Go("Ball Anchor 2", launcher.rotatingPart, 1f, 1f).transform;
-				launcher.squashStretch2 = launcher.gameObject.AddComponent<SquashAndStretch>();
-				launcher.smokeParticles2 = launcher.rotatingPart.gameObject.AddComponent<ParticleSystem>();
-				launcher.repulsorTip2 = Go("Repulsor Tip 2", launcher.transform);
-				first = Rig.Ball<Ball>(d, "Ball 1");
-				second = Rig.Ball<Ball>(d, "Ball 2");
-				first.gameObject.AddComponent<BallDuoPuffHide>();
-				second.gameObject.AddComponent<BallDuoPuffHide>().otherBall = first.GetComponent<BallDuoPuffHide>();
-				first.GetComponent<BallDuoPuffHide>().otherBall = second.GetComponent<BallDuoPuffHide>();
-			});
+			var a = Rig.Start<MatchVariantDuoBalls>(out var v, (_, d) => Arena.DuoBalls(d));
+			var launcher = v.mainContainer.GetComponentInChildren<BallLauncherDuo>();
+			var balls = v.mainContainer.GetComponentsInChildren<Ball>();
+			Ball first = balls[0], second = balls[1];
 			Assert.False(a.ball.gameObject.activeSelf || a.launcher.gameObject.activeSelf);
 
 			Assert.True(Arena.RunUntil(() => a.ServeReady, 5f));
