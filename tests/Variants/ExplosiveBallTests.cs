@@ -63,6 +63,7 @@ namespace VariantTests
 			Assert.Equal(draw ? 0 : 1, Match.ScoreBurners);
 			Assert.Equal(draw, bomb.drawLEDScreen.gameObject.activeSelf);
 			Assert.True(Arena.RunUntil(() => ReplayMaster.Replaying, 3f));
+			Assert.True(Arena.RunUntil(() => !ReplayMaster.Replaying, 5f));
 
 			Rig.Stopped(a, v);
 			Assert.True(bomb.Hidden && !v.ledScreen.gameObject.activeSelf);
