@@ -104,9 +104,7 @@ namespace Slips
 		[Fact]
 		public void EveryDeathEmitsTheSetCountsAndAHitHalfOfThem()
 		{
-			var a = Arena.Build(1, false, false);
-			a.AddVariant<MatchVariant>("Classic");
-			Engine.Step(1f / 60f);
+			var a = ToasterRig.Arena();
 			var life = a.toasters[0].toasterLife;
 			var particles = life.toasterExplode.explosion.items[0].particleSystem;
 			int Damage()
@@ -132,9 +130,7 @@ namespace Slips
 		[Fact]
 		public void SlotSmokeStaysOnWhileHeldDeepWithBread()
 		{
-			var a = Arena.Build(1, false, false);
-			a.AddVariant<MatchVariant>("Classic");
-			Engine.Run(0.1f);
+			var a = ToasterRig.Arena();
 			var slot = a.toasters[0].leftSlot;
 			Assert.True(slot.ejector.hasObject);
 			a.Player(0).StandInHold(MyInputs.Left);
