@@ -128,7 +128,7 @@ public class ClaustrophobiaFeedbacks : MonoBehaviour
 
         foreach (var sawFeedback in rangedFeedbackFromSaws)
         {
-            sawFeedback.item.Feedback(eased);
+            sawFeedback.item.Feedback(deadProgress);
         }
 
         // An instant update always reapplies the saw state, even when it already matches.

@@ -22,10 +22,10 @@ public class DamageCollider : MonoBehaviour
     {
         timer += Time.deltaTime;
         
-        // The timer is not reset after a hit, so once past 0.2 s damage repeats every frame of
-        // contact.
+        // Past 0.2 s of contact the body is hit again and the timer restarts.
         if (timer > .2f)
         {
+            timer = 0;
             TryDamage(coll);
         }
     }

@@ -6,14 +6,13 @@ namespace VariantTests
 {
 	public class ClaustrophobiaTests : World
 	{
-		[Fact]
-		public void AfterTheServeTheFloorRisesToTheSawsWhichKillAndTheWinnerScores()
+		static DamageCollider saws;
+		static Transform halo, sawLift;
+		static AnimatorHideable ceilingSaws;
+
+		static Arena Start(out MatchVariantClaustrophobia v, int players = 4)
 		{
-			DamageCollider saws = null;
-			Transform halo = null;
-			AnimatorHideable ceilingSaws = null;
-			Color ambient = RenderSettings.ambientLight;
-			var a = Rig.Start<MatchVariantClaustrophobia>(out var v, (_, c) =>
+			return Rig.Start(out v, (_, c) =>
 			{
 				var f = c.GetComponent<ClaustrophobiaFeedbacks>();
 				var line = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
@@ -29,14 +28,29 @@ namespace VariantTests
 				Box(saws.gameObject, 4f, 1f);
 				Set(c, "damageCollider", saws);
 				Set(c, "drawTV", Rig.Hideable(c, "Draw TV"));
-			});
+				// A part that the saws drive: it rises from 0 to 1 once they show.
+				var lift = Rig.Part<RangedVerticalPosition>(c, "Saw lift");
+				lift.transformToMove = sawLift = lift.transform;
+				lift.SetRange(0f, 1f);
+				Set(f, "rangedFeedbackFromSaws", new[] { new IRangedFeedback_Obj { item = lift } });
+			}, players);
+		}
+
+		[Fact]
+		public void AfterTheServeTheFloorRisesToTheSawsWhichKillAndTheWinnerScores()
+		{
+			Color ambient = RenderSettings.ambientLight;
+			var a = Start(out var v);
 			var ground = a.terrain.groundVisual.transform;
 			Rig.Run(1f);
 			Assert.Equal(-0.5f, ground.position.y);
 			Assert.False(ceilingSaws.gameObject.activeSelf);
 
 			Assert.True(a.Serve());
+			Assert.True(Arena.RunUntil(() => ground.position.y > 1.5f, 2f));
+			Assert.Equal(0f, sawLift.localPosition.y);
 			Rig.Run(2.5f);
+			Assert.Equal(1f, sawLift.localPosition.y, 3);
 			Assert.Equal(7.5f, ground.position.y, 3);
 			Assert.Equal(7f, halo.position.y, 3);
 			Assert.Equal(8f, a.terrain.classicGroundSlab.transform.position.y, 3);
@@ -56,6 +70,24 @@ namespace VariantTests
 			Assert.Equal(ambient, RenderSettings.ambientLight);
 			Assert.False(v.GetComponent<ClaustrophobiaFeedbacks>().enabled);
 			Assert.False(ceilingSaws.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void SawsHitWhatStaysOnThemEveryFifthOfASecond()
+		{
+			var a = Start(out _, 1);
+			var toaster = a.toasters[0];
+			toaster.toasterLife.fullLife = 100;
+			Match.StartNewPoint();
+			Rig.Run(0.1f);
+			toaster.rb2d.mass = 1000f;
+			toaster.rb2d.gravityScale = 0f;
+			int hits = 0;
+			saws.OnDamageDealed += () => hits++;
+			// Only the toaster's body box reaches the saws' edge.
+			saws.transform.position = toaster.transform.position + new Vector3(2.5f, 0.5f, 0f);
+			Rig.Run(1f);
+			Assert.InRange(hits, 4, 6);
 		}
 	}
 }
