@@ -47,10 +47,13 @@ public class JoinMenu : Menu {
     public void GoToNextMenu() {
         // First we auto submit all unready players.
         for ( int i = 0; i < slots.Length; i ++ ) {
-            // Joined but unready players get their current skin; Submit fails if that skin is
-            // already taken.
+            // Joined but unready players get their current skin, or the next free one when that
+            // skin is already taken.
             if ( !slots[i].ready && slots[i].Joined ) {
-                slots[i].characterNav.Submit();
+                JoinMenuCharacterNav nav = slots[i].characterNav;
+                for ( int s = 0; s < nav.skinList.Count && !nav.Submit(); s ++ ) {
+                    nav.currSkinID = (nav.currSkinID + 1) % nav.skinList.Count;
+                }
             }
         }
         SceneST.LoadScene(nextMenu);

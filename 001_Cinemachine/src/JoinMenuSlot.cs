@@ -103,9 +103,9 @@ public class JoinMenuSlot : MonoBehaviour
 		else
 		{
 			playerConfig.toasterSkin = null;
-			// Unlike SetRewiredPlayerJoined this has no player-count check, so an out-of-range id
-			// reaches GetPlayer here.
-			Rewired.ReInput.players.GetPlayer(playerId).isPlaying = false;
+			// Ids past the Rewired player count have no player to leave, as in SetRewiredPlayerJoined.
+			if (playerId < Rewired.ReInput.players.playerCount)
+				Rewired.ReInput.players.GetPlayer(playerId).isPlaying = false;
 		}
 
 		view.UpdateDirectionKeyIcons(playerId);

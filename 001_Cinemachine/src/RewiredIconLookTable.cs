@@ -39,6 +39,12 @@ public class RewiredIconLookTable : ScriptableObject
     public void DisplayInputIcon(InputIconView view, int playerID, int actionId, Pole axisPole)
     {
         Player player = ReInput.players.GetPlayer(playerID);
+        // An id past the Rewired players has no binding to show.
+        if (player == null)
+        {
+            view.Hide();
+            return;
+        }
         DisplayInputIcon(view, player, actionId, axisPole);
     }
     /// <summary>

@@ -1,3 +1,4 @@
+using Rewired;
 using UnityEngine;
 using Xunit;
 using static MenuScenes;
@@ -40,6 +41,44 @@ public class JoinMenuTests : World
 		Assert.Equal("Menu Game", Loaded);
 		Assert.Equal((skins.skins[0], PlayerTeam.LeftTeam), (configs[0].toasterSkin, configs[0].team));
 		Assert.Equal((skins.skins[1], PlayerTeam.RightTeam), (configs[1].toasterSkin, configs[1].team));
+		NoErrors();
+	}
+
+	[Fact]
+	public void AnUnreadyPlayerWhoseSkinIsTakenContinuesWithTheNextFreeOne()
+	{
+		Core();
+		Box();
+		ToasterSkinList skins = Skins(3);
+		GamePlayerConfig[] configs = Configs(2);
+		JoinMenu menu = Join(skins, configs);
+		menu.minPlayerToStart = 1;
+		menu.gameObject.SetActive(true);
+		Step(2);
+		Press(4, MyInputs.MenuJoin);
+		Press(0, MyInputs.MenuJoin);
+		Press(4, MyInputs.MenuSubmit);
+		Press(4, MyInputs.MenuStart);
+		Press(4, MyInputs.MenuSubmit);
+		Transition();
+		Assert.Equal("Menu Game", Loaded);
+		Assert.Equal((skins.skins[1], PlayerTeam.RightTeam), (configs[1].toasterSkin, configs[1].team));
+		NoErrors();
+	}
+
+	[Fact]
+	public void ASlotLeftJoinedWithAnIdPastTheRewiredPlayersIsFreedOnStart()
+	{
+		GamePlayerConfig[] configs = Configs(2);
+		configs[1].joined = true;
+		configs[1].playerID = ReInput.players.playerCount;
+		JoinMenu menu = Join(Skins(2), configs);
+		menu.disjoinAllOnStart = true;
+		menu.gameObject.SetActive(true);
+		Step(2);
+		Assert.False(configs[1].joined);
+		Assert.Equal(configs[1].playerID, menu.slots[1].view.leftKeyIcon.playerId);
+		Assert.True(menu.slots[1].view.leftKeyIcon.view.Hidden);
 		NoErrors();
 	}
 
