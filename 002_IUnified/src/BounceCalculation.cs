@@ -18,11 +18,10 @@ public static class BounceCalculation {
 
     public static Vector2 GetLineAndGroundIntersection(Vector2 linePointOne, Vector2 linePointTwo, float yGround)
     {
-        // A vertical line has no slope, so it is rejected with an error and (0,0) is returned.
+        // A vertical line has no slope; it meets the ground at its own x.
         if (linePointOne.x == linePointTwo.x)
         {
-            Debug.LogError("Can't get intersection from parallel lines");
-            return new Vector2(0, 0);
+            return new Vector2(linePointOne.x, yGround);
         }
 
         float lineSlope = (linePointTwo.y - linePointOne.y) / (linePointTwo.x - linePointOne.x);

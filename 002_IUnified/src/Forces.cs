@@ -5,9 +5,8 @@ public static class Forces
     public static Vector2 DeflectForce(Rigidbody2D rb2d, Vector2 targetDirection, bool keepSpeed = true)
     {
         float currVelMag = rb2d.velocity.magnitude;
-        // Adding this to the velocity yields targetDirection exactly; keepSpeed and currVelMag do
-        // not affect the result.
-        Vector2 result = targetDirection - rb2d.velocity;
+        // Adding this to the velocity yields targetDirection, at the current speed with keepSpeed.
+        Vector2 result = (keepSpeed ? targetDirection.normalized * currVelMag : targetDirection) - rb2d.velocity;
 
         return result;
     }

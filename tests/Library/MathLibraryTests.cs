@@ -77,23 +77,24 @@ namespace Library
 		}
 
 		[Fact]
-		public void VerticalLineHasNoGroundIntersectionAndLogsAnError()
+		public void AStraightDropBouncesRightBelowIt()
 		{
-			Vector2 point = BounceCalculation.GetLineAndGroundIntersection(new Vector2(1f, 0f), new Vector2(1f, 5f), 0f);
-			Assert.Equal(Vector2.zero, point);
-			Assert.Single(StandIn.Engine.Errors);
+			Vector2 point = BounceCalculation.GetBounceGroundPoint(new Vector2(1f, 5f), new Vector2(1f, 2f), 0f);
+			Assert.Equal(new Vector2(1f, 0f), point);
+			Assert.Empty(StandIn.Engine.Errors);
 		}
 
+		// Kept speed: the body goes the target's way at its own speed; else it takes the target vector.
 		[Theory]
-		[InlineData(true)]
-		[InlineData(false)]
-		public void DeflectForceTurnsTheVelocityIntoTheTargetDirection(bool keepSpeed)
+		[InlineData(true, 5f)]
+		[InlineData(false, 1f)]
+		public void DeflectForceTurnsTheVelocityIntoTheTargetDirection(bool keepSpeed, float speed)
 		{
 			var body = new GameObject("body").AddComponent<Rigidbody2D>();
 			body.velocity = new Vector2(3f, 4f);
-			Vector2 after = body.velocity + Forces.DeflectForce(body, new Vector2(-1f, 2f), keepSpeed);
-			Assert.Equal(-1f, after.x, 4);
-			Assert.Equal(2f, after.y, 4);
+			Vector2 after = body.velocity + Forces.DeflectForce(body, new Vector2(0f, 1f), keepSpeed);
+			Assert.Equal(0f, after.x, 4);
+			Assert.Equal(speed, after.y, 4);
 		}
 	}
 }
