@@ -66,6 +66,8 @@ public class MatchVariantElectricSlab : MatchVariant
         StopAllCoroutines();
         tween.StopTween();
         punish = false;
+        SetCurrentSlabLightActive(false);
+        electricArc.gameObject.SetActive(false);
 
         base.StopVariant();
     }

@@ -62,7 +62,10 @@ namespace VariantTests
 			Engine.Run(0.3f);
 			Assert.True(Vector2.Distance(caught, toast.rb2D.position) < 0.1f);
 
+			// Stopped mid-arc: the arc and the slab's light go out.
 			Rig.Stopped(a, v);
+			Assert.False(v.electricArc.gameObject.activeSelf);
+			Assert.NotSame(on, v.slabs[slab].sharedMaterials[1]);
 			toast.rb2D.velocity = new Vector2(3f, 0f);
 			Engine.Run(0.3f);
 			Assert.True(toast.rb2D.position.x - caught.x > 0.5f);
