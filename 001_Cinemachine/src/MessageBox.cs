@@ -125,8 +125,10 @@ public class MessageBox : MenuOneShot {
                 newNav.selectOnRight = currentButtons[i + 1];
             }
             currentButtons[i].navigation = newNav;
-            // Every option also closes the box after its own callback, which was added first.
-            currentButtons[i].onClick.AddListener(() => Close());
+            // Every option also closes the box after its own callback, which was added first,
+            // unless that callback opened the box again with new buttons.
+            Button button = currentButtons[i];
+            currentButtons[i].onClick.AddListener(() => { if (currentButtons.Contains(button)) Close(); });
         }
     }
 }

@@ -34,6 +34,16 @@ public class MessageBoxTests : World
 		Press(4, MyInputs.MenuSubmit);
 		Assert.Equal("No", chosen);
 		Assert.Same(below, Menu.Current);
+
+		// An option that opens a follow-up message leaves it open.
+		MessageBox.OpenMessageBox("Quit?", new MessageBoxOption("Yes", () => MessageBox.OpenMessageBox("Sure?")));
+		Step(2);
+		Press(4, MyInputs.MenuSubmit);
+		Assert.Same(box, Menu.Current);
+		Assert.Equal("Sure?", box.textBox.text);
+		Assert.Equal(new[] { "OK" }, Options(box));
+		Press(4, MyInputs.MenuSubmit);
+		Assert.Same(below, Menu.Current);
 		NoErrors();
 	}
 
