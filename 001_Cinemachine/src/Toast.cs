@@ -312,7 +312,7 @@ public class Toast : MonoBehaviour, IHideable, ITeleportable, IHideableInstant,
 
         if (sfxToast == null)
         {
-            sfxToast = Instantiate(sfxToast.gameObject).GetComponent<AudioSource>();
+            sfxToast = new GameObject("SFXToast", typeof(AudioSource), typeof(SFXToast)).GetComponent<AudioSource>();
         }
 
 		sfxToast.transform.position = transform.position;

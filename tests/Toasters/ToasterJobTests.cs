@@ -66,12 +66,15 @@ public class ToasterJobTests : ToasterWorld
 		Assert.Empty(Errors);
 	}
 
+	// Also with no shared toast sound in the scene: the crumbling toast makes one.
 	[Theory]
-	[InlineData(1f, true)]
-	[InlineData(0.5f, false)]
-	public void JumpingOffABurntToastCrushesIt(float burned, bool crushed)
+	[InlineData(1f, true, true)]
+	[InlineData(1f, true, false)]
+	[InlineData(0.5f, false, true)]
+	public void JumpingOffABurntToastCrushesIt(float burned, bool crushed, bool sharedSound)
 	{
 		Arena();
+		if (!sharedSound) Object.Destroy(SFXToast.Current.gameObject);
 		t.transform.position += Vector3.up * 0.5f;
 		var toast = ToasterRig.Toast((Vector2)t.transform.position + new Vector2(0f, -0.1f));
 		toast.SetBurnedAmount(burned, 0f);
