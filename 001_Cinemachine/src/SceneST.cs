@@ -81,8 +81,8 @@ public class SceneST : MonoBehaviour {
         gameObject.SetActive(true);
         enabled = true;
       
-        // This delay runs on scaled time, so a time scale of 0 would hold the reveal back.
-        yield return new WaitForSeconds(0.2f);
+        // Real time too, so a time scale of 0 does not hold the reveal back.
+        yield return StartCoroutine(WaitForRealSeconds(0.2f));
         RevealScreen();
 
         // Now we wait again until the new scene has been properly revealed
@@ -117,8 +117,8 @@ public class SceneST : MonoBehaviour {
         tween.StartTween();
 
         screenHidden = true;
-        // The loading icon delay is measured on scaled time from this point.
-        hideScreenTime = Time.time;
+        // The loading icon delay is measured on real time from this point.
+        hideScreenTime = Time.realtimeSinceStartup;
         countLoadingDelay = true;
 
     }
@@ -140,7 +140,7 @@ public class SceneST : MonoBehaviour {
         transitionMaterial.SetFloat("_RealTime", Time.time * 0.05f);
 
         // The loading icon is faded in after an extra delay
-        if (screenHidden && countLoadingDelay && Time.time > hideScreenTime + showLoadingDelay) {
+        if (screenHidden && countLoadingDelay && Time.realtimeSinceStartup > hideScreenTime + showLoadingDelay) {
             fadeLoading.FadeIn();
             countLoadingDelay = false;
         }

@@ -45,4 +45,19 @@ public class TitleMenuTests : World
 		Assert.Equal(0f, st.transitionMaterial.GetFloat("_Progress"));
 		NoErrors();
 	}
+
+	[Fact]
+	public void ALoadWhileTimeStandsStillRevealsTheSceneAndLetsTheNextLoadThrough()
+	{
+		SceneST st = Core();
+		Time.timeScale = 0f;
+		SceneST.LoadScene("Menu Game");
+		Transition();
+		Assert.Equal("Menu Game", Loaded);
+		Assert.Equal(0f, st.transitionMaterial.GetFloat("_Progress"));
+		SceneST.LoadScene("Menu Start");
+		Transition();
+		Assert.Equal("Menu Start", Loaded);
+		NoErrors();
+	}
 }
