@@ -22,7 +22,7 @@ public class SubtitlePlayer : MonoBehaviour
 		// Clearing lastItem makes the next update rewrite both texts.
 		lastItem = null;
 		textMeshPro.text = "";
-		background.text = "";
+		if (background != null) background.text = "";
 	}
 
 	private void Update()

@@ -73,14 +73,17 @@ public class TextsTests : World
 		Assert.Empty(StandIn.Engine.Errors);
 	}
 
-	[Fact]
-	public void SubtitlesShowTheLineWhoseSpanHoldsTheVideoTime()
+	// The background text is optional.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void SubtitlesShowTheLineWhoseSpanHoldsTheVideoTime(bool background)
 	{
 		GameObject screen = new GameObject("Screen");
 		screen.SetActive(false);
 		SubtitlePlayer player = screen.AddComponent<SubtitlePlayer>();
 		player.textMeshPro = Make<TextMeshPro>("Subtitle", screen);
-		player.background = Make<TextMeshPro>("Background", screen);
+		if (background) player.background = Make<TextMeshPro>("Background", screen);
 		player.subtitles = ScriptableObject.CreateInstance<SubtitleFile>();
 		player.subtitles.items = new List<SubtitleItem> {
 			new SubtitleItem { duration = new MinMax(1, 2), content = "menu_nav_ok" },
@@ -98,7 +101,7 @@ public class TextsTests : World
 			StandIn.Engine.Run(1f);
 			Assert.Equal(expected[i], player.textMeshPro.text);
 		}
-		Assert.Equal("<mark=#00000088>Continuer</mark>", player.background.text);
+		if (background) Assert.Equal("<mark=#00000088>Continuer</mark>", player.background.text);
 		Assert.Empty(StandIn.Engine.Errors);
 	}
 
