@@ -24,13 +24,13 @@ public class ButtonLightSwitch : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D other)
     {
+        StopAllCoroutines();
         PutOn();
     }
 
     private void OnCollisionExit2D(Collision2D other)
     {
-        // Each exit starts its own one-second timer. A later `PutOn` doesn't cancel timers already
-        // running.
+        // Each exit starts its own one-second timer; a new touch cancels the timers still running.
         StartCoroutine(LightOff());
     }
 

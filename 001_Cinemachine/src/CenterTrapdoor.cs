@@ -5,9 +5,9 @@ public class CenterTrapdoor : MonoBehaviour
 	public AnimatorHideable anim;
 
 	/// <summary>
-	/// Set in the constructor, so current is the last instance constructed.
+	/// Set on waking, so current is the live trapdoor and never an asset or editor copy.
 	/// </summary>
-	public CenterTrapdoor()
+	void Awake()
 	{
 		current = this;
 	}

@@ -24,12 +24,12 @@ public class DisplayInputIconOnEnable : MonoBehaviour
     }
 
     /// <summary>
-    /// Refreshes on every enable, so the icon tracks binding or layout changes made while it was
-    /// hidden.
+    /// With displayOnEnable, refreshes on every enable, so the icon tracks binding or layout
+    /// changes made while it was hidden.
     /// </summary>
     private void OnEnable()
     {
-        UpdateInputView();
+        if (displayOnEnable) UpdateInputView();
     }
 
     /// <summary>

@@ -133,6 +133,7 @@ public class MatchIntro : MonoBehaviour, IPauseBlocker {
 			if(Rewired.ReInput.players.GetPlayer(i).GetButtonDown(MyInputs.SkipReplay) && !PauseManager.Paused)
 			{
 				SkipIntro();
+				break;
 			}
 		}
 		if(intro.state == UnityEngine.Playables.PlayState.Playing && intro.time >= 15.5d && !matchStarted)

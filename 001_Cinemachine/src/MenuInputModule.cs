@@ -259,7 +259,7 @@ public class MenuInputModule : MonoBehaviour
 		if (selected is IBeginDragHandler)
 		{
 			(selected as IBeginDragHandler).OnBeginDrag(pointerEventData);
-			dragging = true;
+			dragging = Input.GetMouseButton(0);
 		}
 
 		if (selected is UnityEngine.UI.Button)

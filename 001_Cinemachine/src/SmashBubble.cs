@@ -46,6 +46,11 @@ public class SmashBubble : MonoBehaviour
 		toaster.OnChangeColor -= UpdateColor;
 	}
 
+	private void OnDestroy()
+	{
+		Destroy(renderTexture);
+	}
+
 	public void UpdateScale(float scale)
 	{
 		// A bigger scale gives a smaller bubble and a lower threshold for showing it.

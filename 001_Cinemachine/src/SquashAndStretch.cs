@@ -52,6 +52,7 @@ public class SquashAndStretch : MonoBehaviour
 			{
 				squashFactor = 0f;
 				animated = false;
+				ApplySquash();
 			}
 			else
 			{

@@ -28,10 +28,12 @@ public class TeamMenuInputs : MonoBehaviour
 				if (player.GetButtonDown(MyInputs.MenuStart))
 					menu.Confirm();
 
-				// Escape is checked inside the per-player loop, so one key press can call Cancel
-				// once for each joined player.
+				// The menu is cancelled once a frame, however many players or keys ask for it.
 				if (player.GetButtonDown(MyInputs.MenuCancel) || Input.GetKeyDown(KeyCode.Escape))
+				{
 					menu.Cancel();
+					return;
+				}
 
 				slot.navAxis = player.GetAxis(MyInputs.MenuNavX);
 			}
