@@ -75,9 +75,9 @@ namespace IUnified
 		{
 			var list = _getList();
 			// Each inserted item gets a new container; existing containers are never reused.
-			var uComp = new TContainer() as TContainer;
-			uComp.item = item;
-			list.Insert(index, uComp);
+			var container = new TContainer();
+			container.item = item;
+			list.Insert(index, container);
 		}
 	
 		public void RemoveAt(int index)
