@@ -6,9 +6,7 @@ public static class Forces
     {
         float currVelMag = rb2d.velocity.magnitude;
         // Adding this to the velocity yields targetDirection, at the current speed with keepSpeed.
-        Vector2 result = (keepSpeed ? targetDirection.normalized * currVelMag : targetDirection) - rb2d.velocity;
-
-        return result;
+        return (keepSpeed ? targetDirection.normalized * currVelMag : targetDirection) - rb2d.velocity;
     }
 
 }

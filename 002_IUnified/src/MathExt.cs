@@ -72,9 +72,7 @@ public static class MathExt
 
         float factor = Mathf.Pow(10, decimals);
         // Float precision still limits the result. Example: 1.23456 with 2 decimals gives 1.23.
-        float number2 = Mathf.Round(number * factor) / (factor);
-        
-        return number2;
+        return Mathf.Round(number * factor) / factor;
     }
 
 }
