@@ -66,7 +66,7 @@ public class BallLauncherButtonScreen : MonoBehaviour {
 
 		// The 0.9 factor leaves the last LEDs off until the button locks: 10 LEDs at full progress
 		// gives 9 lit.
-		int litLedCount = Mathf.RoundToInt((progress * ((float)leds.Length) * 0.9f));
+		int litLedCount = Mathf.RoundToInt(progress * leds.Length * 0.9f);
 		for (int i = 0; i < leds.Length; i++) {
 			if (i < litLedCount) {
 				leds[i].material = onMaterial;
