@@ -15,10 +15,10 @@ public class BurningArea : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D other)
 	{
-		IDamageable component = other.gameObject.GetComponent<IDamageable>();
-		if (component != null)
+		IDamageable damageable = other.gameObject.GetComponent<IDamageable>();
+		if (damageable != null)
 		{
-			component.TakeDamage();
+			damageable.TakeDamage();
 			Rigidbody2D rigidbody = other.attachedRigidbody;
 			if (rigidbody != null)
 			{
@@ -32,9 +32,9 @@ public class BurningArea : MonoBehaviour
 				rigidbody.velocity = Vector2.zero;
 				rigidbody.AddForce(up * ejectForce, ForceMode2D.Impulse);
 			}
-			if (component is ToasterLife)
+			if (damageable is ToasterLife)
 			{
-				(component as ToasterLife).toaster.toasterBump.MarkGroundedTime();
+				(damageable as ToasterLife).toaster.toasterBump.MarkGroundedTime();
 			}
 			foreach (Component comp in feedbacksAtPosition)
 			{
