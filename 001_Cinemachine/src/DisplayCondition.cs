@@ -21,9 +21,9 @@ public class DisplayCondition : MonoBehaviour {
     }
     public void ChangeState(bool state) {
         // for each object, ?let the script running if state == true
-        foreach (Behaviour go in behaviours) {
+        foreach (Behaviour behaviour in behaviours) {
             // inverse enables the behaviours when the condition is false.
-            go.enabled = inverse? !state : state;
+            behaviour.enabled = inverse? !state : state;
         }
     }
 }
