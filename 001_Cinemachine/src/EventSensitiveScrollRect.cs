@@ -20,17 +20,17 @@ public class EventSensitiveScrollRect : MonoBehaviour, IUpdateSelectedHandler {
         float itemPos = eventData.selectedObject.transform.localPosition.y;
         float itemHeightUp = itemPos + eventData.selectedObject.GetComponent<RectTransform>().rect.height / 2;
         float itemHeightDown = itemPos - eventData.selectedObject.GetComponent<RectTransform>().rect.height / 2;
-        // diff is the lowest visible content y; at normalized y 1 it equals -height, the top of
+        // curMin is the lowest visible content y; at normalized y 1 it equals -height, the top of
         // the view.
-        float diff = (maxItemPos - height) * sr.normalizedPosition.y - maxItemPos;
-        float curMax = diff + height;
+        float curMin = (maxItemPos - height) * sr.normalizedPosition.y - maxItemPos;
+        float curMax = curMin + height;
 
         float scrollTo = 0;
 
         if (itemHeightUp > curMax) {
             // A margin of 0.3 item heights is left past the edge the view scrolls toward.
             scrollTo = itemHeightUp - height + eventData.selectedObject.GetComponent<RectTransform>().rect.height * SCROLL_MARGIN;
-        } else if (itemHeightDown < diff) {
+        } else if (itemHeightDown < curMin) {
             scrollTo = itemHeightDown - eventData.selectedObject.GetComponent<RectTransform>().rect.height * SCROLL_MARGIN;
         } else {
             return;
