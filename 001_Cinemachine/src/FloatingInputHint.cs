@@ -44,12 +44,12 @@ public class FloatingInputHint : MonoBehaviour {
 	/// Replaces any previously followed targets and snaps into place at once, rather than waiting
 	/// for the next Update.
 	/// </summary>
-	public void StartFollow(params Transform[] tsm)
+	public void StartFollow(params Transform[] targets)
 	{
 		followed.Clear();
-		for(int i=0; i<tsm.Length; i++)
+		for(int i=0; i<targets.Length; i++)
 		{
-			followed.Add(tsm[i]);
+			followed.Add(targets[i]);
 		}
 		canvasTransform.rotation = Quaternion.identity;
 		canvasTransform.position = GetMiddlePoint();
