@@ -106,11 +106,11 @@ public class JoinMenuLocker : MonoBehaviour
 
 	private void SetRotation()
 	{
-		float x = curve.Evaluate(progress);
+		float easedProgress = curve.Evaluate(progress);
 
 		Vector3 eulAngles = door.transform.localRotation.eulerAngles;
 		// Unclamped so curve keys above 1 or below 0 can swing the door past the yRotation range.
-		eulAngles.y = yRotation.LerpUnclamped(x);
+		eulAngles.y = yRotation.LerpUnclamped(easedProgress);
 		door.transform.localRotation = Quaternion.Euler(eulAngles);
 	}
 }
