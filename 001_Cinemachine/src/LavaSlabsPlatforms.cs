@@ -160,9 +160,9 @@ public class LavaSlabsPlatforms : MonoBehaviour
     {
        // The upper bound is exclusive, so only the first two entries can be picked; moving the
        // choice to the end keeps one formation from repeating twice in a row.
-       int rd = UnityEngine.Random.Range(0, 2);
-       LavaSlabsFormation output = formations[rd];
-       MoveToArrayEnd(rd);
+       int index = UnityEngine.Random.Range(0, 2);
+       LavaSlabsFormation output = formations[index];
+       MoveToArrayEnd(index);
        return output;
     }
 
