@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LocalizedUITMPDropdown : MonoBehaviour {
 
-	TMPro.TMP_Dropdown t;
+	TMPro.TMP_Dropdown dropdown;
 
 	public string[] options;
 
@@ -19,7 +19,7 @@ public class LocalizedUITMPDropdown : MonoBehaviour {
 
 	void Awake()
 	{
-		t = GetComponent<TMPro.TMP_Dropdown>();
+		dropdown = GetComponent<TMPro.TMP_Dropdown>();
 	}
 
 	/// <summary>
@@ -29,8 +29,8 @@ public class LocalizedUITMPDropdown : MonoBehaviour {
 	public void ApplyText()
 	{
 		for(int i=0; i<options.Length; i++) {
-			t.options[i].text = Localization.GetText(options[i]);
-			t.RefreshShownValue();
+			dropdown.options[i].text = Localization.GetText(options[i]);
+			dropdown.RefreshShownValue();
 		}
 	}
 }

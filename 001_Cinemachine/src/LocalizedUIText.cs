@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class LocalizedUIText : LocalizedComponent {
 
-	UnityEngine.UI.Text t;
+	UnityEngine.UI.Text text;
 
 	void Awake()
 	{
-		t = GetComponent<UnityEngine.UI.Text>();
+		text = GetComponent<UnityEngine.UI.Text>();
 	}
 
 	public override void ApplyText()
 	{
-		t.text = GetText();
+		text.text = GetText();
 	}
 }

@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class LocalizedUITextMeshPro : LocalizedComponent {
 
-	TMPro.TextMeshProUGUI t;
+	TMPro.TextMeshProUGUI textMesh;
 
 	void Awake()
 	{
-		t = GetComponent<TMPro.TextMeshProUGUI>();
+		textMesh = GetComponent<TMPro.TextMeshProUGUI>();
 	}
 
 	public override void ApplyText()
 	{
-		t.text = GetText();
+		textMesh.text = GetText();
 	}
 }
