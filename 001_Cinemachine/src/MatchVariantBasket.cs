@@ -16,10 +16,10 @@ public class MatchVariantBasket : MatchVariant
     {
         base.StartVariant();
         animateColliders = true;
-        foreach (var variable in toasterBlockers)
+        foreach (var blocker in toasterBlockers)
         {
             // Blockers are only enabled at the default scale of 1.
-            variable.gameObject.SetActive(VariantModifiers.CurrentScale == 1f);
+            blocker.gameObject.SetActive(VariantModifiers.CurrentScale == 1f);
         }
 
         for (var i = 0; i < toasterColliders.Length; i++)
