@@ -175,7 +175,7 @@ public class MatchVariantIceRink : MatchVariant, ISlotReleaseAction {
 
     public void SideForce(ToasterSlotButton button, float force)
     {
-        int dir = (int)button.slotSide == 0 ? -1 : 1;
+        int dir = button.slotSide == Side.Left ? -1 : 1;
 
         // A release of force 1 adds 2 units per second of horizontal velocity.
         button.toaster.rb2d.velocity += new Vector2(dir * 2 * force, 0f);
@@ -204,8 +204,8 @@ public class MatchVariantIceRink : MatchVariant, ISlotReleaseAction {
         // Flipped before use, so each gust blows from the side opposite the last.
         windDirection = windDirection.Opposite();
 
-        // Side value 0 blows toward negative x; any other blows toward positive x.
-        currentWindForce *= (int)windDirection == 0 ? -1 : 1;
+        // Side.Left blows toward negative x; Side.Right blows toward positive x.
+        currentWindForce *= windDirection == Side.Left ? -1 : 1;
 
         windAnimator.SetTrigger(windDirection.ToString() + "Side");
     }
@@ -268,7 +268,7 @@ public class MatchVariantIceRink : MatchVariant, ISlotReleaseAction {
     {
         snowParticleVelocity.speedModifierMultiplier = windSpeedModifier;
 
-        int dir = (int)side == 0 ? -1 : 1;
+        int dir = side == Side.Left ? -1 : 1;
 
         snowParticleVelocity.x = dir * windRightVelocityX * accelerationSnow.Evaluate(_windProgress);
         snowParticleEmission.rateOverTime = windRateOverTime;
