@@ -37,10 +37,10 @@ public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction, ISlot
 			{
 				// One ghost per slot, parented to the slot so it follows the toaster; every
 				// spawned object is kept in the list so StopVariant can destroy it.
-				GameObject newObj = Instantiate(toastGhost, Toaster.Currents[i].Slots[j].ejector.transform.position, Toaster.Currents[i].transform.rotation, Toaster.Currents[i].Slots[j].transform);
-				ToastGhost component = newObj.GetComponent<ToastGhost>();
-				component.slotButton = Toaster.Currents[i].Slots[j];
-				instantiated.Add(newObj);
+				GameObject ghostObject = Instantiate(toastGhost, Toaster.Currents[i].Slots[j].ejector.transform.position, Toaster.Currents[i].transform.rotation, Toaster.Currents[i].Slots[j].transform);
+				ToastGhost ghost = ghostObject.GetComponent<ToastGhost>();
+				ghost.slotButton = Toaster.Currents[i].Slots[j];
+				instantiated.Add(ghostObject);
 			}
 			// While registered, this mode gets every slot release of the toaster through
 			// OnSlotRelease.
@@ -101,10 +101,10 @@ public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction, ISlot
 		{
 			button.ejector.DetectRigidbodies();
 			// Force in 0..1 maps to eject strength 0.8..1.2, e.g. force 0.5 gives 1.0.
-			float num = Mathf.Lerp(0.8f, 1.2f, force);
+			float ejectStrength = Mathf.Lerp(0.8f, 1.2f, force);
 			// Upward-only throwing is turned off just for this eject and put back right after.
 			button.ejector.alwaysThrowUpward = false;
-			button.ejector.Eject(num);
+			button.ejector.Eject(ejectStrength);
 			button.ejector.alwaysThrowUpward = true;
 			return;
 		}
@@ -113,18 +113,18 @@ public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction, ISlot
 			// Toast spawns half a unit above the ejector, in the ejector's local space.
 			Vector3 pos = button.ejector.transform.TransformPoint(Vector3.up * 0.5f);
 			Map.Current.toastPool.SpawnToast(pos, button.toaster.transform.rotation);
-			float num = Mathf.Lerp(0.8f, 1.2f, force);
+			float ejectStrength = Mathf.Lerp(0.8f, 1.2f, force);
 			button.ejector.alwaysThrowUpward = false;
-			button.ejector.Eject(num);
+			button.ejector.Eject(ejectStrength);
 			button.ejector.alwaysThrowUpward = true;
 			(button.toaster as Toaster).toasterFlip.AddRotateForceWithCorners(
-				80f * Mathf.Abs(button.toaster.GetOrientation().x) * num, 
+				80f * Mathf.Abs(button.toaster.GetOrientation().x) * ejectStrength, 
 				button.slotSide == Side.Right
 			);
 			// Recoil pushes the toaster along the ejector's rotation minus 90 degrees, scaled by
 			// the same eject strength.
 			Vector2 direction = Vector2Ext.DegToVector2(button.ejector.transform.rotation.eulerAngles.z - 90f);
-			button.toaster.rb2d.AddForce(direction * this.toasterEjectRecoil.Lerp(num));
+			button.toaster.rb2d.AddForce(direction * this.toasterEjectRecoil.Lerp(ejectStrength));
 			Vector3 toastAddPuffPos = Vector3.up * 1.5f;
 			toastAddPuffPos = button.ejector.transform.TransformPoint(toastAddPuffPos);
 			this.AppearPuff(toastAddPuffPos, button.toaster.sfx.GetAudioSource());
@@ -159,23 +159,23 @@ public class MatchVariantInfiniteToast : MatchVariant, ISlotReleaseAction, ISlot
 	/// </summary>
 	public bool CheckToastOverload()
 	{
-		bool canInstantiate = Toast.Active.Count >= maxToastLimit;
+		bool overloaded = Toast.Active.Count >= maxToastLimit;
 				
-		if (canInstantiate && Toast.AbandonnedToasts.Count > 0)
+		if (overloaded && Toast.AbandonnedToasts.Count > 0)
 		{
 			DisappearPuff(Toast.AbandonnedToasts[0].transform.position);
 			Toast.AbandonnedToasts[0].Hide();
-			canInstantiate = false;
+			overloaded = false;
 		}
 
-		if (canInstantiate)
+		if (overloaded)
 		{
 			DisappearPuff(Toast.Active[0].transform.position);
 			Toast.Active[0].Hide();
-			canInstantiate = false;
+			overloaded = false;
 		}       
 
-		return canInstantiate;
+		return overloaded;
 	}
 	
 	public void DisappearPuff(Vector3 position)
