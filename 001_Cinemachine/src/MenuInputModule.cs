@@ -152,8 +152,8 @@ public class MenuInputModule : MonoBehaviour
 	{
 		// Only the top menu, or a module with no menu, takes input; the canvas group and
 		// EventSystem follow the same flag.
-		bool isMenuAlternative = menu != null && menu == Menu.Current;
-		interactable = ( isMenuAlternative || menu == null) && isActiveAndEnabled;
+		bool isCurrentMenu = menu != null && menu == Menu.Current;
+		interactable = ( isCurrentMenu || menu == null) && isActiveAndEnabled;
 		if (mainCanvasGroup != null)
 		{
 			mainCanvasGroup.interactable = interactable;
@@ -166,22 +166,22 @@ public class MenuInputModule : MonoBehaviour
 
 	public void ReselectCurrent()
 	{
-		UnityEngine.UI.Selectable temp = selected;
+		UnityEngine.UI.Selectable previous = selected;
 		Deselect();
 		// Forced select reactivates and re-enables the object even if it was hidden or not
 		// interactable.
-		Select(temp, true);
+		Select(previous, true);
 	}
 
 	// Selects an object as current.
-	public void Select(UnityEngine.UI.Selectable obj)
+	public void Select(UnityEngine.UI.Selectable selectable)
 	{
-		Select(obj, false);
+		Select(selectable, false);
 	}
 
-	public void Select(UnityEngine.UI.Selectable obj, bool selectInactive)
+	public void Select(UnityEngine.UI.Selectable selectable, bool selectInactive)
 	{
-		if (obj == null)
+		if (selectable == null)
 		{
 			Deselect();
 			return;
@@ -189,23 +189,23 @@ public class MenuInputModule : MonoBehaviour
 
 		if (selectInactive)
 		{
-			obj.gameObject.SetActive(true);
-			obj.enabled = true;
-			obj.interactable = true;
+			selectable.gameObject.SetActive(true);
+			selectable.enabled = true;
+			selectable.interactable = true;
 		}
-		else if (!obj.isActiveAndEnabled || !obj.IsInteractable())
+		else if (!selectable.isActiveAndEnabled || !selectable.IsInteractable())
 		{
 			return;
 		}
 
 		Deselect();
 
-		selected = obj;
+		selected = selectable;
 		// Clearing first makes the EventSystem send a fresh select even when the same object is
 		// re-selected.
 		eventSystem.SetSelectedGameObject(null);
-		eventSystem.SetSelectedGameObject(obj.gameObject);
-		obj.OnSelect(null);
+		eventSystem.SetSelectedGameObject(selectable.gameObject);
+		selectable.OnSelect(null);
 
 		OnSelect.Raise();
 	}
@@ -326,12 +326,12 @@ public class MenuInputModule : MonoBehaviour
 		// above it.
 		if (lastMouseSelected == selected)
 		{
-			IScrollHandler component = UIModuleHelpers.FindComponentUpHierarchy<UnityEngine.EventSystems.IScrollHandler>(selected.transform);
-			if (component == null)
+			IScrollHandler scrollHandler = UIModuleHelpers.FindComponentUpHierarchy<UnityEngine.EventSystems.IScrollHandler>(selected.transform);
+			if (scrollHandler == null)
 			{
 				return;
 			}
-			component.OnScroll(pointerEventData);
+			scrollHandler.OnScroll(pointerEventData);
 		}
 	}
 
@@ -344,7 +344,7 @@ public class MenuInputModule : MonoBehaviour
 			return;
 		}
 
-		BaseRaycaster currRaycaster = (ddRaycaster != null && ddRaycaster != null) ? ddRaycaster : raycaster;
+		BaseRaycaster currRaycaster = (ddRaycaster != null) ? ddRaycaster : raycaster;
 
 		raycastResults.Clear();
 		currRaycaster.Raycast(pointerEventData, raycastResults);
@@ -536,7 +536,7 @@ public class MenuInputModule : MonoBehaviour
 		}
 		else
 		{
-			if (eventSystem.currentSelectedGameObject != null && eventSystem.currentSelectedGameObject != null)
+			if (eventSystem.currentSelectedGameObject != null)
 			{
 				UnityEngine.UI.Selectable newSelected = eventSystem.currentSelectedGameObject.GetComponent<Selectable>();
 				if (newSelected != null)
@@ -550,9 +550,9 @@ public class MenuInputModule : MonoBehaviour
 	Direction GetDirection(Vector2 move, int player)
 	{
 		// compensate for repeat loss on second direction.
-		float eqravity = (players[player].lastMoveIsVertical) ? (-0.1f) : 0.1f;
+		float horizontalBias = (players[player].lastMoveIsVertical) ? (-0.1f) : 0.1f;
 
-		bool vertical = Mathf.Abs(move.y) > (Mathf.Abs(move.x) + eqravity);
+		bool vertical = Mathf.Abs(move.y) > (Mathf.Abs(move.x) + horizontalBias);
 
 		players[player].lastMoveIsVertical = vertical;
 
