@@ -79,7 +79,7 @@ public class MessageBox : MenuOneShot {
     }
 
     //= Main Methods =//
-    public void CreateButtons(MessageBoxOption[] op) {
+    public void CreateButtons(MessageBoxOption[] options) {
         // Deletes the current buttons if there are any
         for(int i = buttonContainer.childCount-1; i >= 0; i--) {
             // Iterates backwards because children are removed while indexing; Destroy only takes
@@ -87,11 +87,11 @@ public class MessageBox : MenuOneShot {
             Destroy(buttonContainer.GetChild(i).gameObject);
         }
         currentButtons.Clear();
-        for(int i = 0; i < op.Length; i++) {
+        for(int i = 0; i < options.Length; i++) {
             // Creates new buttons and connects them to the proper methods
             MessageBoxOptionButton buttonBase = Instantiate(optionPrefab, buttonContainer);
-            buttonBase.styleView.text = op[i].text;
-            buttonBase.styleView.button.onClick.AddListener(op[i].callback);
+            buttonBase.styleView.text = options[i].text;
+            buttonBase.styleView.button.onClick.AddListener(options[i].callback);
             buttonBase.styleView.ApplyModel();
 
             // The first option gets focus and becomes the module's fallback selection.
@@ -104,7 +104,7 @@ public class MessageBox : MenuOneShot {
             RectTransform butTransform = (RectTransform)buttonBase.transform;
             // Stored as a float so i / length is not integer division; with 3 options the button
             // at index 1 spans anchors 0.333 to 0.667.
-            float length = op.Length;
+            float length = options.Length;
             butTransform.anchorMin = new Vector2(i / length, 0);
             butTransform.anchorMax = new Vector2((i + 1) / length, 1);
             butTransform.offsetMin = Vector2.zero;
