@@ -19,10 +19,10 @@ public class MusicPlayer : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				GameObject obj = new GameObject("MusicPlayer");
-				DontDestroyOnLoad(obj);
-				instance = obj.AddComponent<MusicPlayer>();
-				instance.source = obj.AddComponent<AudioSource>();
+				GameObject playerObject = new GameObject("MusicPlayer");
+				DontDestroyOnLoad(playerObject);
+				instance = playerObject.AddComponent<MusicPlayer>();
+				instance.source = playerObject.AddComponent<AudioSource>();
 			}
 			return instance;
 		}
