@@ -81,7 +81,7 @@ public class NavigationIconHint : MonoBehaviour
         }
 
         //Check which is the player playing
-        int p = RewiredHandler.LastPlayerPress;
+        int player = RewiredHandler.LastPlayerPress;
 
         // When set, the first playing player with a joystick overrides the last player to press.
         if (playingGamepadsFirst)
@@ -91,24 +91,24 @@ public class NavigationIconHint : MonoBehaviour
                 rePlayer = ReInput.players.GetPlayer(i);
                 if (rePlayer.isPlaying && rePlayer.controllers.joystickCount > 0)
                 {
-                    p = i;
+                    player = i;
                     break;
                 }
             }
         }
 
         //line up players with icons: 4 -> P5, 5 -> Keyboard
-        if (p == 5) p = 4;
+        if (player == 5) player = 4;
         // Index 5 holds the keyboard icons; submit and start hints move player 4 there, so both 4
         // and 5 show keyboard icons for those actions.
-        if (action == MyInputs.MenuSubmit && p == 4) p = 5;
-        if (action == MyInputs.MenuStart && p == 4) p = 5;      //Display keyboard icons
+        if (action == MyInputs.MenuSubmit && player == 4) player = 5;
+        if (action == MyInputs.MenuStart && player == 4) player = 5;      //Display keyboard icons
 
         // The icon is only redrawn when the player or the action changes.
-        if (p != lastPlayer || action != lastAction)
+        if (player != lastPlayer || action != lastAction)
         {
-            icon.lookTable.DisplayInputIcon(icon, p, action);
-            lastPlayer = p;
+            icon.lookTable.DisplayInputIcon(icon, player, action);
+            lastPlayer = player;
             lastAction = action;
         }
 
