@@ -96,9 +96,9 @@ public class OptionMenu : MenuOneShot {
     //= Methods =//
     // Because we modify the volume on the mixer, we need to write these conversions to make sure the range is proper
     public void PairSliderWithMixerVolume(AudioMixer _mixer, Slider sl, string propName) {
-        float f = 0;
-        _mixer.GetFloat(propName, out f);
-        sl.value = DecibelToRange(f);
+        float decibels = 0;
+        _mixer.GetFloat(propName, out decibels);
+        sl.value = DecibelToRange(decibels);
         sl.onValueChanged.AddListener((float a) => {
             _mixer.SetFloat(propName, RangeToDecibel(sl.value));
             PlayerPrefs.SetFloat(propName, sl.value);
@@ -133,7 +133,7 @@ public class OptionMenu : MenuOneShot {
     private void CreateResolutionChoices() {
         // Runs before the labels are built because it may append the current screen size to the
         // list.
-        int i = FindBestResolutionFromScreen();
+        int selectedIndex = FindBestResolutionFromScreen();
         resolutions.ClearOptions();
         // I'm using a string builder just because using a string with + would be really inefficient here
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
@@ -145,7 +145,7 @@ public class OptionMenu : MenuOneShot {
             names.Add(sb.ToString());
         }
         resolutions.AddOptions(names);
-        resolutions.value = i;
+        resolutions.value = selectedIndex;
     }
 
     private int FindBestResolutionFromScreen() {
