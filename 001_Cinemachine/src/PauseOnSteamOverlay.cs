@@ -9,7 +9,7 @@ public class PauseOnSteamOverlay : MonoBehaviour, ITimeScaleEffector
     /// <summary>
     /// The setter rounds, so anything below 0.5 becomes 0.
     /// </summary>
-    public float TimeScale { get { return (float)timeScale; } set { timeScale = Mathf.RoundToInt(value); } }
+    public float TimeScale { get { return timeScale; } set { timeScale = Mathf.RoundToInt(value); } }
     int timeScale = 1;
 
     void Start()
