@@ -26,9 +26,8 @@ public class PortalBounce : MonoBehaviour
         {
             tween.UpdateTween();
 
-            float value = curve.Evaluate(tween.Progress) * force;
             // This writes to a shared material, so every renderer using it bounces together.
-            portal.SetFloat("_DeformationPower", value);
+            portal.SetFloat("_DeformationPower", curve.Evaluate(tween.Progress) * force);
         }
     }
 }
