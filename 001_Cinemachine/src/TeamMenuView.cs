@@ -14,7 +14,6 @@ public class TeamMenuView
 	/// </summary>
 	public void UpdateView(TeamMenu menu)
 	{
-		bool ready = menu.Ready;
-		confirmHint.SetActive(ready);
+		confirmHint.SetActive(menu.Ready);
 	}
 }
