@@ -73,7 +73,7 @@ public class ToastMagnetized : MonoBehaviour {
             return;
         }
 
-        toasterDistance = (Vector2)(toast.lastEjector.transform.position - transform.position);
+        toasterDistance = toast.lastEjector.transform.position - transform.position;
 
         // Only toast still almost directly above or below the ejector, within 0.1 units sideways,
         // is nudged.
@@ -104,7 +104,7 @@ public class ToastMagnetized : MonoBehaviour {
                     // The view cone is split in half each side of the direction of travel, so 40
                     // degrees allows up to 20 degrees off course.
                     if(Vector2.Angle(dir, pointDir) < checkDegreesAngle * 0.5) {
-                        magnetsBuffer[magnetCount] = ToastMagnet.Current[i].GetAs<ToastMagnet>();
+                        magnetsBuffer[magnetCount] = ToastMagnet.Current[i];
                         magnetCount++;
                     }
                 }
