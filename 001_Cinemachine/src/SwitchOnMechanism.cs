@@ -54,15 +54,15 @@ public class SwitchOnMechanism : MonoBehaviour
             string side = left ? "Left" : "Right";
             // Index 0 is left and 1 is right. `audioSources` and `buttonLightSwitches` must follow
             // that order.
-            int i = left ? 0 : 1;
+            int sideIndex = left ? 0 : 1;
 
             anim.Play("Start" + side + "Mechanism");
-            StartCoroutine(DisableOtherButton(1 - i));
+            StartCoroutine(DisableOtherButton(1 - sideIndex));
 
-            audioSources[i].volume = 1;
-            audioSources[i].PlayOneShot(mechanismClip);
+            audioSources[sideIndex].volume = 1;
+            audioSources[sideIndex].PlayOneShot(mechanismClip);
 
-            buttonLightSwitches[i].PutOn();
+            buttonLightSwitches[sideIndex].PutOn();
         }
     }
 
