@@ -162,9 +162,9 @@ public class TerrainWave : MonoBehaviour
         audioSource.transform.localPosition = pos;
     }
 
-    private void ApplyPartPosition(Rigidbody2D obj, int index)
+    private void ApplyPartPosition(Rigidbody2D part, int index)
     {
-        Vector2 pos = obj.position;
+        Vector2 pos = part.position;
         if (waving || pausing)
         {
             //First represents the wave going from right to left
@@ -199,16 +199,16 @@ public class TerrainWave : MonoBehaviour
             pos.y = Mathf.Clamp01(pos.y);
             pos.y = groundPosition + pos.y * currSize.y;
             
-            obj.position = pos;
+            part.position = pos;
             // Velocity is the displacement since last frame's stored position; it is not divided
             // by `Time.deltaTime`.
-            obj.velocity = pos - lastPositions[index];
+            part.velocity = pos - lastPositions[index];
         }
         else
         {
             pos.y = groundPosition ;
-            obj.position = pos;
-            obj.velocity = Vector2.zero;
+            part.position = pos;
+            part.velocity = Vector2.zero;
         }
     }
 
