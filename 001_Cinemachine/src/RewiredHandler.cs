@@ -142,19 +142,19 @@ public class RewiredHandler : MonoBehaviour
     {
         List<ActionElementMap> aems = new List<ActionElementMap>();
         rewiredPlayer.controllers.maps.GetElementMapsWithAction(ControllerType.Keyboard, 0, actionId, false, aems);
-        ActionElementMap aemCache = null;
+        ActionElementMap matchingAEM = null;
 
         foreach (ActionElementMap aem in aems)
         {
             // The last binding with a matching pole is the one that gets rebound.
             if (aem.axisContribution == pole)
             {
-                aemCache = aem;
+                matchingAEM = aem;
             }
         }
-        if (aemCache != null)
+        if (matchingAEM != null)
         {
-            aemCache.keyCode = newKeycode;
+            matchingAEM.keyCode = newKeycode;
         }
     }
 
