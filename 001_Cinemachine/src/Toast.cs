@@ -298,15 +298,15 @@ public class Toast : MonoBehaviour, IHideable, ITeleportable, IHideableInstant,
         EventExt.Raise(OnExplode);
 
         // The shared crumb system is reused; a prefab copy is made only if none exists.
-        ParticleSystem newBreadCrumbs = BreadCrumbs.Current;
+        ParticleSystem breadCrumbs = BreadCrumbs.Current;
 
-		if (newBreadCrumbs == null) 
+		if (breadCrumbs == null) 
 		{
-			newBreadCrumbs = Instantiate (breadCrumbsPrefab.gameObject).GetComponent<ParticleSystem> ();
+			breadCrumbs = Instantiate (breadCrumbsPrefab.gameObject).GetComponent<ParticleSystem> ();
 		}
 
-		newBreadCrumbs.transform.position = transform.position;
-		newBreadCrumbs.Emit (10);
+		breadCrumbs.transform.position = transform.position;
+		breadCrumbs.Emit (10);
 
         AudioSource sfxToast = SFXToast.Current;
 
