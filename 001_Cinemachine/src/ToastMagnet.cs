@@ -23,7 +23,7 @@ public class ToastMagnet : MonoBehaviour {
     public ToasterSlotButton slot;
     public float minDistanceFromEjectSpot = 0.5f;
 
-    Vector2 currAngle;
+    Vector2 currUpDirection;
 
     [Header("Debug")]
     public bool debug;
@@ -45,11 +45,11 @@ public class ToastMagnet : MonoBehaviour {
         if (slot != null) {
             float angle = slot.toaster != null ? slot.toaster.transform.rotation.eulerAngles.z : 0f;
             // Adding 90 degrees turns the toaster's z rotation into its up direction.
-            currAngle = Vector2Ext.DegToVector2(angle + 90f);
-            Debug.DrawLine(transform.position, transform.position + (Vector3)currAngle.normalized, Color.blue);
+            currUpDirection = Vector2Ext.DegToVector2(angle + 90f);
+            Debug.DrawLine(transform.position, transform.position + (Vector3)currUpDirection.normalized, Color.blue);
             // The magnet only pulls while that up direction points upward enough; with minNormal
             // 0.9 the toaster may tilt about 25 degrees.
-            active = currAngle.normalized.y >= minNormal;
+            active = currUpDirection.normalized.y >= minNormal;
         }
 
         if (debug) {
