@@ -83,7 +83,7 @@ public class ToasterFlip : MonoBehaviour, ISlotReleaseAction
 	public void FlipTorque(ToasterSlotButton slot, float inputForce)
 	{
 		Vector2 orientation = toaster.GetOrientation();
-		bool cloclwise = orientation.x < 0f;
+		bool clockwise = orientation.x < 0f;
 
 		if(CheckGrounded())
 		{
@@ -92,17 +92,17 @@ public class ToasterFlip : MonoBehaviour, ISlotReleaseAction
 			{
 				return;
 			}
-			bool dir = slot.slotSide == Side.Right;
+			bool rightSide = slot.slotSide == Side.Right;
 
 			// A slot only flips when its side matches the tilt direction.
-			if(cloclwise != dir)
+			if(clockwise != rightSide)
 			{
 				return;
 			}
 
-			float factoryFilled = slot.toaster.GetFilledFactor();
+			float filledFactor = slot.toaster.GetFilledFactor();
 
-			float torque = Mathf.Lerp(emptyTorque.Lerp(inputForce), fullTorque.Lerp(inputForce), factoryFilled);
+			float torque = Mathf.Lerp(emptyTorque.Lerp(inputForce), fullTorque.Lerp(inputForce), filledFactor);
 
 			// Maps orientation y from -1..1 to 0..1 and squares it, so an upright body (y=1) gets
 			// no torque and a flat one (y=0) keeps 75%.
@@ -111,7 +111,7 @@ public class ToasterFlip : MonoBehaviour, ISlotReleaseAction
 			float yDiff = Mathf.Lerp(1f, 0f, diff);
 			torque *= yDiff;
 
-			AddRotateForceWithCorners(torque, cloclwise);
+			AddRotateForceWithCorners(torque, clockwise);
 			lastFlipTime = Time.time;
 			
 			if(stabilize)
@@ -121,7 +121,7 @@ public class ToasterFlip : MonoBehaviour, ISlotReleaseAction
 		}
 		else{
 			// Airborne presses only nudge with a tenth of the minimum empty torque.
-			AddRotateForceWithCorners(emptyTorque.min * 0.1f, cloclwise);
+			AddRotateForceWithCorners(emptyTorque.min * 0.1f, clockwise);
 		}
 	}
 
