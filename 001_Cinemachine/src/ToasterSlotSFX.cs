@@ -9,8 +9,8 @@ public class ToasterSlotSFX : MonoBehaviour
 	public ToasterSFX toasterSFX;
 
 
-	private float timeSinceLastPress = -1f;
-	private float timeSinceLastRelease = -1f;
+	private float lastPressTime = -1f;
+	private float lastReleaseTime = -1f;
 	
 	[Header("Press And Release")]
     const float minForceForSmall = 0.3f;
@@ -22,11 +22,11 @@ public class ToasterSlotSFX : MonoBehaviour
 	/// </summary>
 	public void StartPressing()
 	{
-		if (Time.time - timeSinceLastPress > 0.1f) 
+		if (Time.time - lastPressTime > 0.1f) 
 		{
 			toasterSFX.slotSource.PlayFromSet (toasterSFX.audioSettings.pressClips);
 
-			timeSinceLastPress = Time.time;
+			lastPressTime = Time.time;
 		}
 	}
 
@@ -40,7 +40,7 @@ public class ToasterSlotSFX : MonoBehaviour
 
         toasterSFX.slotSource.Stop();
 
-        if (Time.time - timeSinceLastRelease > 0.1f)
+        if (Time.time - lastReleaseTime > 0.1f)
         {
             // Loud clips only above 0.3 after squaring, so roughly above 0.74 of full press depth.
             AudioClipSet releaseClipSet = force > minForceForSmall ?
@@ -52,7 +52,7 @@ public class ToasterSlotSFX : MonoBehaviour
             toasterSFX.GetAudioSource().PlayOneShotFromSet
                 (releaseClipSet, releaseVolume * toasterSFX.volumeMultiplier);
 
-            timeSinceLastRelease = Time.time;
+            lastReleaseTime = Time.time;
         }
 
         // Tennis mode adds a scream only for strong releases, above 0.5 after squaring.
