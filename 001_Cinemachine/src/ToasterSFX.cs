@@ -36,10 +36,10 @@ public class ToasterSFX : MonoBehaviour
 
 	public void PlayHitSound(float relativeVel, GameObject gameObj)
 	{
-		float dist = MinMaxExt.InverseLerp(audioSettings.velocityRange, relativeVel);
+		float volume = MinMaxExt.InverseLerp(audioSettings.velocityRange, relativeVel);
 		// Squaring gives a soft curve: a hit halfway through the velocity range plays at a quarter
 		// volume.
-		dist = Mathf.Clamp01(dist * dist);
-		AudioClipSetExt.PlayOneShotFromSet(GetAudioSource(), audioSettings.hitClips, dist * volumeMultiplier);
+		volume = Mathf.Clamp01(volume * volume);
+		AudioClipSetExt.PlayOneShotFromSet(GetAudioSource(), audioSettings.hitClips, volume * volumeMultiplier);
 	}
 }
