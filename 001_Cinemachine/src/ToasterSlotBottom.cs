@@ -15,8 +15,8 @@ public class ToasterSlotBottom : MonoBehaviour
 		{
 			// Slot shake volume follows impact speed linearly across the shake range, with no
 			// squaring or multiplier.
-			float dist = MinMaxExt.InverseLerp(toasterSFX.audioSettings.shakeVelocityRange, relativeVel);
-			AudioClipSetExt.PlayOneShotFromSet(toasterSFX.GetAudioSource(), toasterSFX.audioSettings.slotShakeClips, dist);
+			float volume = MinMaxExt.InverseLerp(toasterSFX.audioSettings.shakeVelocityRange, relativeVel);
+			AudioClipSetExt.PlayOneShotFromSet(toasterSFX.GetAudioSource(), toasterSFX.audioSettings.slotShakeClips, volume);
 		}
 	}
 }
