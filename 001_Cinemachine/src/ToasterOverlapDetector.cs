@@ -77,16 +77,16 @@ public class ToasterOverlapDetector : MonoBehaviour
     {
         Vector3 delta = other.transform.position - transform.position;
         delta.z = 0f;
-        bool toaster = other.GetComponent<Toaster>() != null;
+        bool isToaster = other.GetComponent<Toaster>() != null;
         // On layer 9 both sides move half the offset apart, either the toaster itself or the
         // other's parent.
         if(other.gameObject.layer == 9)
         {
             if(other.transform.parent != null && transform.parent != null)
             {
-                if(toaster)
+                if(isToaster)
                     other.transform.position += delta * 0.5f;
-                if(!toaster)
+                if(!isToaster)
                     other.transform.parent.position += delta * 0.5f;
                 transform.parent.position -= delta * 0.5f;
             }
