@@ -75,8 +75,7 @@ public class ToasterColorSet : MonoBehaviour
 			{
 				if (renderers[j].sharedMaterials[y] != null && renderers[j].sharedMaterials[y].shader != null && renderers[j].sharedMaterials[y].shader.name.Contains("4 Colors"))
 				{
-					var prop = new PropertyBlockTarget(renderers[j], y, renderers[j].sharedMaterials[y]);
-					props.Add(prop);
+					props.Add(new PropertyBlockTarget(renderers[j], y, renderers[j].sharedMaterials[y]));
 				}
 			}
 		}
