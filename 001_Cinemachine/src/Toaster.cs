@@ -160,13 +160,13 @@ public class Toaster : ToasterBase
 		{
 			foreach (var item in slot.ejector.detectedObjects)
 			{
-				var t = item.GetComponent<ITeleportable>();
-				if (t != null)
+				var teleportable = item.GetComponent<ITeleportable>();
+				if (teleportable != null)
 				{
 					// Objects held in the slots keep their offset from the toaster, e.g. an item 1
 					// unit above stays 1 unit above the new position.
 					var deltaPos = item.transform.position - transform.position;
-					t.Teleport(position + deltaPos, item.transform.rotation);
+					teleportable.Teleport(position + deltaPos, item.transform.rotation);
 				}
 			}
 		}
