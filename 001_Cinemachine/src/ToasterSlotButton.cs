@@ -278,7 +278,7 @@ public class ToasterSlotButton : MonoBehaviour
 
 
 		// Ejector and sound get the squared depth: a half press passes 0.25.
-		float pgreleasesquared = Mathf.Pow(progressOnRelease, 2);
+		float squaredProgressOnRelease = Mathf.Pow(progressOnRelease, 2);
 
 		// Unlike the ejector and sound, this call has no null check, so a release action must be
 		// assigned.
@@ -286,12 +286,12 @@ public class ToasterSlotButton : MonoBehaviour
 
 		if (ejector != null) 
 		{
-			ejector.Eject (pgreleasesquared);
+			ejector.Eject (squaredProgressOnRelease);
 		}
 
 		if (toasterSFX != null) 
 		{
-			toasterSFX.Release (pgreleasesquared);
+			toasterSFX.Release (squaredProgressOnRelease);
 
 		}
 
@@ -340,9 +340,9 @@ public class ToasterSlotButton : MonoBehaviour
             return;
         }
 
-        IRangedFeedback buttonFeedback = bottomPositioning as IRangedFeedback;
+        IRangedFeedback bottomFeedback = bottomPositioning as IRangedFeedback;
 
-        buttonFeedback.Feedback(_progress);
+        bottomFeedback.Feedback(_progress);
 
     }
 
