@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Library
 {
-	// 002_IUnified's number helpers that no game job calls (or not with these arguments).
+	// The helper library's number helpers that no game job calls (or not with these arguments).
 	public class MathLibraryTests : World
 	{
 		[Theory]

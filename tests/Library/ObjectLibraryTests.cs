@@ -10,7 +10,7 @@ namespace Library
 	public class PlainThing : IThing { }
 	public class ThingBox : IUnifiedContainer<IThing> { }
 
-	// 002_IUnified's object helpers and the IUnified containers, where no game job calls them.
+	// The helper library's object helpers and the IUnified containers, where no game job calls them.
 	public class ObjectLibraryTests : World
 	{
 		[Fact]
